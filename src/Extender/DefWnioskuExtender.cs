@@ -1,0 +1,30 @@
+using dorbenor.timetracking.Model;
+using Soneta.Business;
+using Soneta.Business.App;
+
+namespace dorbenor.timetracking.Extender
+{
+    /// <summary>
+    /// Gives the list of all request definitions as a view.
+    /// </summary>
+    public class DefWnioskuExtender
+    {
+        [Context]
+        public Session Session { get; set; }
+
+        [Context]
+        public Login Login { get; set; }
+
+        public ViewInfo DefinicjeView()
+        {
+            ViewInfo viewInfo = new ViewInfo();
+            viewInfo.CreateView += delegate (object sender, CreateViewEventArgs args)
+            {
+                var definicje = TimeTrackingModule.GetInstance(Session);
+                View definicjaView = (View)definicje.DefWnioski.CreateView();
+                args.View = definicjaView;
+            };
+            return viewInfo;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using Soneta.Business;
+using Soneta.Kadry;
+using Soneta.Business.App;
+using dorbenor.timetracking.Model;
+using dorbenor.timetracking.Enums;
+
+namespace dorbenor.timetracking.Extender
+{
+    /// <summary>
+    /// Builds the list of private-exit make-up requests for the employee of the shown history
+    /// record.
+    /// </summary>
+    public class OdpracowanieWyjsciaPrywatnegoExtender
+    {
+        [ContextAttribute] public global::Soneta.Business.Session Session { get; set; }
+        [ContextAttribute] public Login Login { get; set; }
+        [ContextAttribute] public PracHistoria PracHistoria { get; set; }
+
+        public ViewInfo View()
+        {
+            var viewInfo = new ViewInfo();
+            // The view is created only on demand, reading the employee when the list asks for it.
+            viewInfo.CreateView += (sender, args) =>
+            {
+                TimeTrackingModule table = TimeTrackingModule.GetInstance(Session);
+                args.View = table.OdpWejPrywatne.WgPracownik[PracHistoria.Pracownik].CreateView();
+            };
+            return viewInfo;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using dorbenor.timetracking.Model;
+using Soneta.Business;
+using Soneta.Kadry;
+
+namespace dorbenor.timetracking.Extender;
+
+/// <summary>
+/// Klasa odpowiedzialna za tworzenie rozszerzenia wyposażonego w przypisanie rejestracji
+/// nadgodzin do danego pracownika.
+/// </summary>
+public class RejestracjaNadgodzinExtender
+{
+    /// <summary>
+    /// Prywatny argument przechowujący sesję danych.
+    /// </summary>
+    [Context]
+    public Session Session { get; set; }
+
+    /// <summary>
+    /// Prywatny argument przechowujący informacje o użytkowniku.
+    /// </summary>
+    [Context]
+    public Soneta.Business.App.Login Login { get; set; }
+    
+    /// <summary>
+    /// Prywatny argument przechowujący dane o okresie zatrudnienia pracownika.
+    /// </summary>
+    [Context]
+    public PracHistoria PracHistoria { get; set; }
+
+    /// <summary>
+    /// Metoda informująca o widoku zawierającym rekordy dla danego pracownika.
+    /// </summary>
+    public ViewInfo View()
+    {
+        ViewInfo viewInfo = new ViewInfo();
+        
+        viewInfo.CreateView += (_, args) =>
+        {
+            var tt = TimeTrackingModule.GetInstance(Session);
+            args.View = tt.RejNadgodzin.WgPracownik[PracHistoria.Pracownik].CreateView();
+        };
+        return viewInfo;
+    } 
+}

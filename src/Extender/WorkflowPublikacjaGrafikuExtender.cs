@@ -1,0 +1,44 @@
+namespace dorbenor.timetracking.Extender
+{
+  using Soneta.Business;
+  using Soneta.Workflow;
+  using dorbenor.timetracking.Model;
+
+  /// <summary>
+  /// Klasa - Extender tworzy dostęp do wymaganych obiektów w bazie 
+  /// dla workflow Publikacja Grafiku.
+  /// </summary>
+  public class WorkflowPublikacjaGrafikuExtender
+  {
+    #region Context
+
+    /// <summary>
+    /// Proptery context.
+    /// </summary>
+    [Context]
+    public Context Context { get; set; }
+
+    /// <summary>
+    /// Context workflow.
+    /// </summary>
+    [Context]
+    public WFWorkflow Workflow { get; set; }
+    #endregion
+
+    /// <summary>
+    /// Właściwość, wymaganego obiektu przez context 
+    ///   workflow Publikacja Grafiku. 
+    /// Umożliwia dostęp do obiektu.
+    /// </summary>
+    public PublikacjaGrafiku PublikacjaGrafiku
+    {
+      get
+      {
+        // Looks up the schedule publication whose workflow is this workflow, so the workflow form
+        // can reach it through the context.
+        TimeTrackingModule ttModule = TimeTrackingModule.GetInstance(this.Context);
+        return ttModule.PubGrafiku.WgWFWorkflow[this.Workflow];
+      }
+    }
+  }
+}

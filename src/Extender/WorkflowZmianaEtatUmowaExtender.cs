@@ -1,0 +1,53 @@
+using dorbenor.timetracking.Model;
+using Soneta.Business;
+using Soneta.Workflow;
+using Soneta.Workflow.WorkflowModule;
+
+namespace dorbenor.timetracking.Extender
+{
+    public class WorkflowZmianaEtatUmowaExtender
+    {
+        [Context]
+        public Context Context { get; set; }
+
+        [Context]
+        public WFWorkflow Workflow { get; set; }
+
+        /// <summary>
+        /// Returns the record linked to the workflow, or null. For web users the record is also
+        /// placed in the context.
+        /// </summary>
+        public ZmianaEtatUmowa ZmianaEtatUmowa
+        {
+            get
+            {
+                var timeTrackingModule = TimeTrackingModule.GetInstance(Context);
+                var o = timeTrackingModule.ZmianyEtatUmowa.WgWFWorkflow[this.Workflow];
+
+                if (!this.Context.Session.Login.IsWebUser || o == null)
+                {
+                    return o;
+                }
+
+                NowyEtat w;
+
+                if (this.Context == null)
+                {
+                    this.Context = Soneta.Business.Context.Empty.Clone(o.Session);
+                }
+
+                // The check is on NowyEtat, so the record is set whenever no NowyEtat is present,
+                // whatever else the context holds.
+                this.Context.Get<NowyEtat>(out w);
+
+                if (w == null)
+                {
+                    this.Context.Set(o);
+                }
+
+                return o;
+            }
+        }
+
+    }
+}

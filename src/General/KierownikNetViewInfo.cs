@@ -1,0 +1,193 @@
+using Soneta.Business;
+using Soneta.Kadry;
+using Soneta.Types;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Soneta.KadryPlace;
+using dorbenor.timetracking.Core;
+using dorbenor.timetracking.Enums;
+using dorbenor.timetracking.Model;
+using Soneta.Kadry.UI.KadryNet.ViewInfo;
+using Soneta.Kadry.UI.KadryNet.Tables;
+
+namespace dorbenor.timetracking.General
+{
+    /// <summary>
+    /// Wyświetla dokumenty na rozliczeniu kierownika
+    /// </summary>
+    public class KierownikNetViewInfo<T> : KierownikNetBaseViewInfo<T> where T : IRow
+    {
+        /// <summary>
+        /// Builds the manager's view of requests of type T. Each request type is filtered by a
+        /// different date field, so one condition is built per field, and the matching one is
+        /// looked up by typeof(T).
+        /// </summary>
+        protected override View ViewCreate(WnioskiNetParams pars)
+        {
+            // Every branch of the table below reads its table from this module instance, casting
+            // the module property to the typed table.
+            var module = TimeTrackingModule.GetInstance(pars.Session);
+            // This cast assumes the web user's host is a Pracownik. Any other host type throws
+            // InvalidCastException here.
+            var zalogowanyPracownik = (Pracownik)pars.Session.Login.WebUserInstance.Host;
+            // The employee is fetched again by ID so the object comes from this session's
+            // Pracownicy table.
+            var zalogowanyPracownikObiekt = KadryModule.GetInstance(pars.Session).Pracownicy[zalogowanyPracownik.ID];
+            var typStruktury = pars.Session.TimeTrackingCoreConfig().TypStruktury.ToTypStruktury();
+            // Subordinates in the structure type set in the TimeTracking configuration. Every
+            // Pracownik and Kierownik filter below is limited to this list.
+            var list = StrukturaWniosek.GetPodwładniKierWidoki(zalogowanyPracownikObiekt, typStruktury);
+            // condData is used by tables whose period field is "Data". It is combined with the
+            // period filter and the employee filter below.
+            RowCondition condData = new FieldCondition.In("Pracownik", list.ToArray());
+            // An empty period means no period was chosen, and FromTo.All then shows every date
+            // rather than none.
+            if (pars.Okres == FromTo.Empty)
+            {
+                condData &= new FieldCondition.Contain("Data", FromTo.All);
+            }
+            else
+            {
+                condData &= new FieldCondition.Contain("Data", pars.Okres);
+            }
+            // A chosen employee narrows the list further. The In condition still applies, so an
+            // employee outside the subordinate list gives an empty view.
+            if (pars.Pracownik != null)
+            {
+                condData &= new FieldCondition.Equal("Pracownik", pars.Pracownik);
+            }
+            // Schedule publications and changes are keyed by "Kierownik" rather than "Pracownik",
+            // so the same rules are applied to that field.
+            RowCondition condDataKierownik = new FieldCondition.In("Kierownik", list.ToArray());
+            if (pars.Okres == FromTo.Empty)
+            {
+                condDataKierownik &= new FieldCondition.Contain("Data", FromTo.All);
+            }
+            else
+            {
+                condDataKierownik &= new FieldCondition.Contain("Data", pars.Okres);
+            }
+            if (pars.Pracownik != null)
+            {
+                condDataKierownik &= new FieldCondition.Equal("Kierownik", pars.Pracownik);
+            }
+            // condDzien is for tables whose period field is "Dzien". It covers most request types,
+            // including overtime, remote work and trips.
+            RowCondition condDzien = new FieldCondition.In("Pracownik", list.ToArray());
+            if (pars.Okres == FromTo.Empty)
+            {
+                condDzien &= new FieldCondition.Contain("Dzien", FromTo.All);
+            }
+            else
+            {
+                condDzien &= new FieldCondition.Contain("Dzien", pars.Okres);
+            }
+
+            if (pars.Pracownik != null)
+            {
+                condDzien &= new FieldCondition.Equal("Pracownik", pars.Pracownik);
+            }
+            // StartHour is filtered by its "OkresDzien" field.
+            RowCondition condOkresDzien = new FieldCondition.In("Pracownik", list.ToArray());
+            if (pars.Okres == FromTo.Empty)
+            {
+                condOkresDzien &= new FieldCondition.Contain("OkresDzien", FromTo.All);
+            }
+            else
+            {
+                condOkresDzien &= new FieldCondition.Contain("OkresDzien", pars.Okres);
+            }
+            if (pars.Pracownik != null)
+            {
+                condOkresDzien &= new FieldCondition.Equal("Pracownik", pars.Pracownik);
+            }
+            // StartHourTakeOver has no period field of its own, so it is filtered by the period of
+            // its linked StartHour.
+            RowCondition condSHOkresDzien = new FieldCondition.In("Pracownik", list.ToArray());
+            if (pars.Okres == FromTo.Empty)
+            {
+                condSHOkresDzien &= new FieldCondition.Contain("StartHour.OkresDzien", FromTo.All);
+            }
+            else
+            {
+                condSHOkresDzien &= new FieldCondition.Contain("StartHour.OkresDzien", pars.Okres);
+            }
+            if (pars.Pracownik != null)
+            {
+                condSHOkresDzien &= new FieldCondition.Equal("Pracownik", pars.Pracownik);
+            }
+            // Has no period filter. Used for nursing declarations and trip days off, which are
+            // shown regardless of the chosen period.
+            RowCondition condPracownik = new FieldCondition.In("Pracownik", list.ToArray());
+            if (pars.Pracownik != null)
+            {
+                condPracownik &= new FieldCondition.Equal("Pracownik", pars.Pracownik);
+            }
+            // Maps each request type to a lazy view factory, so only the table for T is queried. A
+            // T missing from the map throws KeyNotFoundException. A new request type needs an
+            // entry here, keyed on the right period field.
+            return new Dictionary<Type, Func<View>>
+            {
+                {typeof (DeklaracjaKarmienie), ()=>((TimeTrackingModule.DeklaracjaKarmienieTable)module.DeklKarmienia)
+                    .WgPracownik[condPracownik].CreateView()},
+                {typeof (DzienWolnySwKierownik), ()=>((TimeTrackingModule.DzienWolnySwKierownikTable)module.DzienWolnySwKier)
+                    .WgPracownik[condDzien].CreateView()},
+                {typeof (DzienWolnySwSobota), ()=>((TimeTrackingModule.DzienWolnySwSobotaTable)module.DzienWolnySwSob)
+                    .WgPracownik[condDzien].CreateView()},
+                {typeof (KarmienieManual), ()=>((TimeTrackingModule.KarmienieManualTable)module.KarmieniaManual)
+                    .WgPracownik[condData].CreateView()},
+                {typeof (RejestracjaNieobecnosci), ()=>((TimeTrackingModule.RejestracjaNieobecnosciTable)module.RejNieob)
+                 .WgPracownik[condData].CreateView()},
+                {typeof (OdbiorNadgodzin), ()=>((TimeTrackingModule.OdbiorNadgodzinTable)module.OdbNadgodzin)
+                   .WgPracownik[condDzien].CreateView()},
+                {typeof (OdbiorNadgodzinKierownik), ()=>((TimeTrackingModule.OdbiorNadgodzinKierownikTable)module.OdbNadgodzinKier)
+                   .WgPracownik[condDzien].CreateView()},
+                { typeof (OdpracowanieWyjsciaPrywatnego), ()=>((TimeTrackingModule.OdpracowanieWyjsciaPrywatnegoTable)module.OdpWejPrywatne)
+                   .WgPracownik[condDzien].CreateView()},
+                {typeof (PracaZdalna), ()=>((TimeTrackingModule.PracaZdalnaTable)module.PraZdalna)
+                   .WgPracownik[condDzien].CreateView()},
+                {typeof (PodrozeSluzbowe), ()=>((TimeTrackingModule.PodrozeSluzboweTable)module.PodrSluzbowe)
+                   .WgPracownik[condDzien].CreateView()},
+                {typeof (WolnePodrozSluzb), ()=>((TimeTrackingModule.WolnePodrozSluzbTable)module.WolnePodrSluzb)
+                    .WgPracownik[condPracownik].CreateView()},
+                {typeof (PrzeniesienieNadg), ()=>((TimeTrackingModule.PrzeniesienieNadgTable)module.PrzeniesNadg)
+                    .WgPracownik[condDzien].CreateView()},
+                {typeof (PublikacjaGrafiku), ()=>((TimeTrackingModule.PublikacjaGrafikuTable)module.PubGrafiku)
+                  .WgKierownik[condDataKierownik].CreateView()},
+                {typeof (ZmodfikowanyGrafik), ()=>((TimeTrackingModule.ZmodfikowanyGrafikTable)module.ZmodGrafiku)
+                  .WgKierownik[condDataKierownik].CreateView()},
+                {typeof (RejestracjaNadgodzin), ()=>((TimeTrackingModule.RejestracjaNadgodzinTable)module.RejNadgodzin)
+                 .WgPracownik[condDzien].CreateView()},
+                 {typeof (StartHour), ()=>((TimeTrackingModule.StartHourTable)module.StartHours)
+                 .WgPracownik[condOkresDzien].CreateView()},
+                {typeof (StartHourTakeOver), ()=>((TimeTrackingModule.StartHourTakeOverTable)module.StartHouTakeOver)
+                 .WgPracownik[condSHOkresDzien].CreateView()},
+                {typeof (WorkTimeIntern), ()=>((TimeTrackingModule.WorkTimeInternTable)module.WorkTimeInterns)
+                 .WgPracownik[condDzien].CreateView()},
+                {typeof (WyjsciePrywatne), ()=>((TimeTrackingModule.WyjsciePrywatneTable)module.WyjPrywatne)
+                 .WgPracownik[condDzien].CreateView()},
+                {typeof (Wakat), ()=>((TimeTrackingModule.WakatTable)module.Wakaty)
+                 .WgWnioskujacy[PracownikPodstawowy].CreateView()},
+                {typeof (NowyWakat), ()=>((TimeTrackingModule.NowyWakatTable)module.NoweWakaty)
+                 .WgWnioskujacy[PracownikPodstawowy].CreateView()},
+                {typeof (NowyEtat), ()=>((TimeTrackingModule.NowyEtatTable)module.NoweEtaty)
+                 .WgWnioskujacy[PracownikPodstawowy].CreateView()},
+                 {typeof (ZmianaEtatUmowa), ()=>((TimeTrackingModule.ZmianaEtatUmowaTable)module.ZmianyEtatUmowa)
+                 .WgWnioskujacy[PracownikPodstawowy].CreateView()},
+                {typeof (Obiegowka), ()=>((TimeTrackingModule.ObiegowkaTable)module.Obiegowki)
+                 .WgPracownik[PracownikPodstawowy].CreateView()},
+                {typeof (ZmianaWakatu), ()=>((TimeTrackingModule.ZmianaWakatuTable)module.ZmianaWakatow)
+                 .WgWnioskujacy[PracownikPodstawowy].CreateView()},
+                {typeof (WakatBudzet), ()=>((TimeTrackingModule.WakatBudzetTable)module.WakatyBudzet)
+                 .WgPrzelozony[PracownikPodstawowy].CreateView()},
+                {typeof (ZatrudnienieZewn), ()=>((TimeTrackingModule.ZatrudnienieZewnTable)module.ZatrudnieniaZewn)
+                 .WgKierownik[PracownikPodstawowy].CreateView()},
+                {typeof (ZatrudnienieWewn), ()=>((TimeTrackingModule.ZatrudnienieWewnTable)module.ZatrudnieniaWewn)
+                 .WgKierownik[PracownikPodstawowy].CreateView()},
+                {typeof (ZmianaZatrudnien), ()=>((TimeTrackingModule.ZmianaZatrudnienTable)module.ZmianyZatrudnien)
+                   .WgKierownikWybrany[PracownikPodstawowy].CreateView()},
+            }[typeof(T)]();
+        }
+    }
+}

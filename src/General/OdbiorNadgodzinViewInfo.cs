@@ -1,0 +1,76 @@
+using System;
+using Soneta.Business;
+using Soneta.Kadry;
+using dorbenor.timetracking.Model;
+
+namespace dorbenor.timetracking.General
+{
+    /// <summary>
+    /// Overtime pickup list with period and employee filters on the toolbar.
+    /// </summary>
+    public class OdbiorNadgodzinViewInfo : ViewInfo
+    {
+        public OdbiorNadgodzinViewInfo()
+            : base()
+        {
+            ResourceName = "OdbiorNadgodzin";
+            InitContext += OdbiorNadgodzinViewInfo_InitContext;
+            // Toolbar entries name the WParams properties by nameof, so renaming them keeps the
+            // binding.
+            ToolbarContext = new string[] { $"{nameof(TimeTrackingModule.OdbNadgodzin)}+{nameof(WParams)}.{nameof(WParams.Okres)}", $"{nameof(TimeTrackingModule.OdbNadgodzin)}+{nameof(WParams)}.{nameof(WParams.Pracownik)}" };
+            CreateView += OdbiorNadgodzinViewInfo_CreateView;
+        }
+
+        void OdbiorNadgodzinViewInfo_InitContext(object sender, ContextEventArgs args)
+        {
+            if (!args.Context.Contains(typeof(WParams)))
+                args.Context.Set(new WParams(args.Context));
+        }
+
+        void OdbiorNadgodzinViewInfo_CreateView(object sender, CreateViewEventArgs args)
+        {
+            if (!args.Context.Get(out WParams pars))
+                return;
+
+            args.View = this.ViewCreate(pars);
+        }
+
+        protected View ViewCreate(WParams pars)
+        {
+            var tt = TimeTrackingModule.GetInstance(pars.Session);
+
+            RowCondition w = RowCondition.Empty;
+            // An empty period is widened to All so the Contain condition on Dzien never excludes
+            // every row.
+            if (pars.Okres == FromTo.Empty)
+            {
+                w &= new FieldCondition.Contain("Dzien", FromTo.All);
+            }
+            else
+            {
+                w &= new FieldCondition.Contain("Dzien", pars.Okres);
+            }
+
+            // Without an employee the workflow key is used; otherwise the employee key narrows it
+            // first.
+            if (pars.Pracownik == null)
+                return tt.OdbNadgodzin.WgWFWorkflow[w].CreateView();
+            else
+                return tt.OdbNadgodzin.WgPracownik[pars.Pracownik][w].CreateView();
+        }
+
+        public class WParams : WnioskiParams
+        {
+            public WParams(Context context)
+                : base(context)
+            {
+                // Defaults to the current month; Load runs last so stored values override these
+                // defaults.
+                Okres = Date.Today.ToYearMonth();
+                Pracownik = null;
+
+                Load();
+            }
+        }
+    }
+}

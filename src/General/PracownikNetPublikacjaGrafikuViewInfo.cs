@@ -1,0 +1,55 @@
+using Soneta.Business;
+using Soneta.Kadry;
+using Soneta.Kadry.UI.KadryNet.ViewInfo;
+using dorbenor.timetracking.Model;
+
+namespace dorbenor.timetracking.General
+{
+    /// <summary>
+    /// Self-service list of schedule publications; adding and removing are disabled.
+    /// </summary>
+    public class PracownikNetPublikacjaGrafikuViewInfo : KadryNetViewInfo
+    {
+        public PracownikNetPublikacjaGrafikuViewInfo() : base()
+        {
+            InitContext += PracownikNetPublikacjaGrafikuViewInfo_InitContext;
+            CreateView += PracownikNetPublikacjaGrafikuViewInfo_CreateView;
+        }
+
+        /// <summary>
+        /// Shown only when the web user is hosted by an employee record.
+        /// </summary>
+        public static bool IsVisible(Context context)
+        {
+            return typeof(Pracownik).IsAssignableFrom(context.Login.WebUserInstance.HostType);
+        }
+
+        private void PracownikNetPublikacjaGrafikuViewInfo_InitContext(object sender, ContextEventArgs args)
+        {
+            // The base handler runs first so the base state PracownikPodstawowy relies on is
+            // prepared.
+            base.KadryNetViewInfo_InitContext(sender, args);
+            args.Context.TryAdd(() => new WnioskiNetParams(args.Context));
+        }
+
+        private void PracownikNetPublikacjaGrafikuViewInfo_CreateView(object sender, CreateViewEventArgs args)
+        {
+            base.KadryNetViewInfo_CreateView(sender, args);
+
+            if (!args.Context.Get(out WnioskiNetParams pars))
+                return;
+
+            args.View = ViewCreate(pars);
+            args.View.AllowNew = false;
+            args.View.AllowRemove = false;
+        }
+
+        protected View ViewCreate(WnioskiNetParams pars)
+        {
+            var tt = TimeTrackingModule.GetInstance(pars.Session);
+            // Unlike the other portal lists, this one is keyed by manager, so it lists
+            // publications where the logged-in employee is the manager.
+            return tt.PubGrafiku.WgKierownik[this.PracownikPodstawowy].CreateView();
+        }
+    }
+}
