@@ -1,9 +1,9 @@
 using dorbenor.timetracking.Model;
-using dorbenor.timetracking.Model.TimeTrackingModule;
+using static dorbenor.timetracking.Model.TimeTrackingModule;
 using Soneta.Business;
 using Soneta.Business.App;
 using Soneta.Kadry;
-using Soneta.Kadry.KadryModule;
+using static Soneta.Kadry.KadryModule;
 
 namespace dorbenor.timetracking.Extender
 {

@@ -1,6 +1,6 @@
 using Soneta.Business;
 using Soneta.Business.Db;
-using Soneta.Business.Db.BusinessModule;
+using static Soneta.Business.Db.BusinessModule;
 using Soneta.KadryPlace;
 using Soneta.Tools;
 using Soneta.Web.Business.Workers;
@@ -12,7 +12,7 @@ using Soneta.Types.Interfaces;
 using Soneta.Types.Iterator;
 using dorbenor.timetracking.Interface;
 using dorbenor.timetracking.Model;
-using dorbenor.timetracking.Model.TimeTrackingModule;
+using static dorbenor.timetracking.Model.TimeTrackingModule;
 
 namespace dorbenor.timetracking.Extender
 {

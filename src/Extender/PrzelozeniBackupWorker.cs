@@ -8,7 +8,7 @@ using Soneta.Web.Business.Kadry;
 using Soneta.Business;
 using Soneta.Types;
 using Soneta.Web.Business.Workers;
-using Soneta.Business.LookupInfo;
+using static Soneta.Business.LookupInfo;
 using dorbenor.timetracking.Struktura;
 using Soneta.Web.Business.Resource;
 using dorbenor.timetracking.Model;

@@ -1,10 +1,10 @@
 using dorbenor.timetracking.Enums;
 using dorbenor.timetracking.Helper;
-using dorbenor.timetracking.Model.TimeTrackingModule;
+using static dorbenor.timetracking.Model.TimeTrackingModule;
 using Soneta.Business;
 using Soneta.Business.App;
 using Soneta.Kadry;
-using Soneta.Kadry.KadryModule;
+using static Soneta.Kadry.KadryModule;
 using Soneta.Tools;
 using Soneta.Types;
 using System;

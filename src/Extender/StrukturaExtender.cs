@@ -5,7 +5,6 @@ using Soneta.Business;
 using Soneta.Business.App;
 
 using Soneta.Types;
-using dorbenor.timetracking.Types;
 using Soneta.Web.Business;
 using dorbenor.timetracking.Model;
 

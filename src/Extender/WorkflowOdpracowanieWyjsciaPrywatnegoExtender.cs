@@ -1,7 +1,7 @@
 using dorbenor.timetracking.Enums;
 using dorbenor.timetracking.Helper;
 using dorbenor.timetracking.Model;
-using dorbenor.timetracking.Model.TimeTrackingModule;
+using static dorbenor.timetracking.Model.TimeTrackingModule;
 using Soneta.Business;
 using Soneta.Kadry;
 using Soneta.Types;

@@ -1,5 +1,5 @@
 using dorbenor.timetracking.Model;
-using dorbenor.timetracking.Model.TimeTrackingModule;
+using static dorbenor.timetracking.Model.TimeTrackingModule;
 using Soneta.Business;
 using Soneta.Workflow;
 

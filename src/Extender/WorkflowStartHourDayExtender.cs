@@ -41,7 +41,7 @@ namespace dorbenor.timetracking.Extender
                 // An empty date is rejected, so the later empty check never returns.
                 if (value == Date.Empty)
                 {
-                    throw new Exception(Strings.Ver_Data);
+                    throw new Exception(UI.Strings.Ver_Data);
                 }
                 StartHour startHourIsInDb = TimeTrackingModule.GetInstance(Workflow.Session).StartHours.WgWFWorkflow[Workflow];
                 if (startHourIsInDb != null)
@@ -61,7 +61,7 @@ namespace dorbenor.timetracking.Extender
                 {
                     if (dayStartHourBD.State != Soneta.Business.RowState.Deleted)
                     {
-                        throw new Exception(Strings.Ver_WniosekWdniuRejCzasuPracy);
+                        throw new Exception(UI.Strings.Ver_WniosekWdniuRejCzasuPracy);
                     }
                 }
 
@@ -111,7 +111,7 @@ namespace dorbenor.timetracking.Extender
             {
                 if (!ListaGodzin().Contains(value))
                 {
-                    throw new Exception(Strings.Ver_ListaOdGodzRejCzasuPracy);
+                    throw new Exception(UI.Strings.Ver_ListaOdGodzRejCzasuPracy);
                 }
                 _odGodzString = value;
                 if(_odGodzString == "")

@@ -2,7 +2,7 @@ using dorbenor.timetracking.Enums;
 using dorbenor.timetracking.Helper;
 using dorbenor.timetracking.Model;
 using Soneta.Business;
-using Soneta.Business.FieldCondition;
+using static Soneta.Business.FieldCondition;
 using Soneta.Kadry;
 using Soneta.Types;
 using Soneta.Workflow;

@@ -1,6 +1,5 @@
 using dorbenor.timetracking.Helper;
 using dorbenor.timetracking.Model;
-using dorbenor.timetracking.Model.WniosekModule;
 using Soneta.Business;
 using Soneta.Kadry;
 using Soneta.Tools;

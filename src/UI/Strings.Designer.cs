@@ -46,6 +46,15 @@ namespace dorbenor.timetracking.UI {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Nie podano dnia wniosku..
+        /// </summary>
+        public static string Ver_Data {
+            get {
+                return ResourceManager.GetString("Ver_Data", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Limit zaległy okolicznościowy nie pozwala na rejestracje nowych wniosków na urlop okolicznościowy..
         /// </summary>
         public static string Ver_LimitOkolicznosciowy {
@@ -69,6 +78,15 @@ namespace dorbenor.timetracking.UI {
         public static string Ver_MessageCaption {
             get {
                 return ResourceManager.GetString("Ver_MessageCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Na ten dzień jest już złożony wniosek o godzinę rozpoczęcia pracy..
+        /// </summary>
+        public static string Ver_WniosekWdniuRejCzasuPracy {
+            get {
+                return ResourceManager.GetString("Ver_WniosekWdniuRejCzasuPracy", resourceCulture);
             }
         }
         

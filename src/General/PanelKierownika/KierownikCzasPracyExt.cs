@@ -2,7 +2,7 @@ using Soneta.Kalend.UI;
 using System;
 using System.Linq;
 using Soneta.Langs;
-using Soneta.Business.LookupInfo;
+using static Soneta.Business.LookupInfo;
 using Soneta.Kalend;
 using Soneta.Types;
 using Soneta.Kadry;
