@@ -43,48 +43,56 @@ namespace Soneta.Business {
 
     public static class FieldCondition {
 
-        public abstract class FieldCompare : RowCondition {
+        /// <summary>A test of one field; joining it with & keeps its own type, so a variable of that type can be narrowed with &=.</summary>
+        public abstract class FieldCompare<TSelf> : RowCondition where TSelf : FieldCompare<TSelf> {
             private readonly string field;
             protected readonly object value;
+            private RowCondition also = Empty;
 
             protected FieldCompare(string field, object value) {
                 this.field = field;
                 this.value = value;
             }
 
-            internal override bool IsTrue(object row) => Test(FieldPath.Read(row, field));
+            internal override bool IsTrue(object row) => Test(FieldPath.Read(row, field)) && also.IsTrue(row);
 
             protected abstract bool Test(object fieldValue);
             protected int CompareTo(object fieldValue) => FieldPath.Compare(fieldValue, value);
+
+            public static TSelf operator &(FieldCompare<TSelf> a, RowCondition b) {
+                var joined = (TSelf)a.MemberwiseClone();
+                joined.also = a.also & b;
+                return joined;
+            }
         }
 
-        public sealed class Equal : FieldCompare {
+        public sealed class Equal : FieldCompare<Equal> {
             public Equal(string field, object value) : base(field, value) { }
             protected override bool Test(object f) => FieldPath.Equals(f, value);
         }
 
-        public sealed class NotEqual : FieldCompare {
+        public sealed class NotEqual : FieldCompare<NotEqual> {
             public NotEqual(string field, object value) : base(field, value) { }
             protected override bool Test(object f) => !FieldPath.Equals(f, value);
         }
 
-        public sealed class GreaterEqual : FieldCompare {
+        public sealed class GreaterEqual : FieldCompare<GreaterEqual> {
             public GreaterEqual(string field, object value) : base(field, value) { }
             protected override bool Test(object f) => f != null && CompareTo(f) >= 0;
         }
 
-        public sealed class Less : FieldCompare {
+        public sealed class Less : FieldCompare<Less> {
             public Less(string field, object value) : base(field, value) { }
             protected override bool Test(object f) => f != null && CompareTo(f) < 0;
         }
 
-        public sealed class LessEqual : FieldCompare {
+        public sealed class LessEqual : FieldCompare<LessEqual> {
             public LessEqual(string field, object value) : base(field, value) { }
             protected override bool Test(object f) => f != null && CompareTo(f) <= 0;
         }
 
         /// <summary>The field's date lies in the range; FromTo.All holds every value.</summary>
-        public sealed class Contain : FieldCompare {
+        public sealed class Contain : FieldCompare<Contain> {
             public Contain(string field, FromTo range) : base(field, range) { }
             protected override bool Test(object f) {
                 var range = (FromTo)value;
@@ -93,14 +101,14 @@ namespace Soneta.Business {
         }
 
         /// <summary>The field's value is one of the values; a single collection is taken as the set.</summary>
-        public sealed class In : FieldCompare {
+        public sealed class In : FieldCompare<In> {
             public In(string field, params object[] values)
                 : base(field, values.Length == 1 && values[0] is IEnumerable e && !(values[0] is string) ? e.Cast<object>().ToArray() : values) { }
             protected override bool Test(object f) => ((object[])value).Any(v => FieldPath.Equals(f, v));
         }
 
         /// <summary>A text pattern where * stands for any run of characters.</summary>
-        public sealed class Like : FieldCompare {
+        public sealed class Like : FieldCompare<Like> {
             public Like(string field, string pattern)
                 : base(field, new Regex("^" + Regex.Escape(pattern).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase | RegexOptions.Singleline)) { }
             protected override bool Test(object f) => f != null && ((Regex)value).IsMatch(f.ToString());

@@ -32,7 +32,11 @@ namespace Soneta.Business {
 
         internal View(Func<IEnumerable<T>> source) : base(source) { }
 
-        public new IEnumerator<T> GetEnumerator() => ((IEnumerable)this).Cast<T>().GetEnumerator();
+        public new IEnumerator<T> GetEnumerator() {
+            var rows = base.GetEnumerator();
+            while (rows.MoveNext())
+                yield return (T)rows.Current;
+        }
 
         IEnumerator IEnumerable.GetEnumerator() => base.GetEnumerator();
     }

@@ -35,7 +35,7 @@ namespace Soneta.Business {
 
         public event ContextEventHandler InitContext;
         public event CreateViewEventHandler CreateView;
-        public event UI.ActionEventHandler Action;
+        public event Menu.ActionEventHandler Action;
         public event UpdateDataSourceEventHandler UpdateDataSource;
 
         /// <summary>What the host does to show the list: InitContext, then CreateView on the same context; gives the view or the data source.</summary>

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Soneta.Types.Iterator;
 
 namespace Soneta.Types {
 
@@ -39,10 +40,9 @@ namespace Soneta.Types {
         public static bool operator !=(FromTo a, FromTo b) => !a.Equals(b);
         public static implicit operator FromTo(YearMonth ym) => ym == YearMonth.Empty ? Empty : Month(ym.Year, ym.Month);
 
-        public IEnumerator<Date> GetEnumerator() {
-            if (IsEmpty) yield break;
-            for (var d = From; d <= To; d = d + 1) yield return d;
-        }
+        public DayIterator GetEnumerator() => new DayIterator(this);
+
+        IEnumerator<Date> IEnumerable<Date>.GetEnumerator() => GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 

@@ -2,23 +2,24 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Soneta.Types.Interfaces;
 
 namespace Soneta.Business.App {
 
     public class Login {
 
         private readonly Dictionary<string, object> settings = new Dictionary<string, object>();
-        private WebUserInstance operating;
+        private IWebUserInstance operating;
 
         internal Database Database { get; } = new Database();
 
         public Session CreateSession(bool readOnly, bool config) => new Session(this);
 
         /// <summary>The portal user this login belongs to; null for a desktop login.</summary>
-        public WebUserInstance WebUserInstance { get; set; }
+        public IWebUserInstance WebUserInstance { get; set; }
 
         /// <summary>The portal user actually operating; differs when acting on behalf of another.</summary>
-        public WebUserInstance WebUserOperatingInstance {
+        public IWebUserInstance WebUserOperatingInstance {
             get => operating ?? WebUserInstance;
             set => operating = value;
         }
@@ -47,11 +48,11 @@ namespace Soneta.Business.App {
     }
 
     /// <summary>A portal user and the business object it is bound to.</summary>
-    public class WebUserInstance {
+    public class WebUserInstance : IWebUserInstance {
 
-        public WebUserInstance(object host) { Host = host; }
+        public WebUserInstance(IRow host) { Host = host; }
 
-        public object Host { get; }
+        public IRow Host { get; }
         public Type HostType => Host?.GetType();
     }
 }

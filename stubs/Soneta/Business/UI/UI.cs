@@ -12,8 +12,6 @@ namespace Soneta.Business.UI {
         public object FocusedData { get; set; }
     }
 
-    public delegate void ActionEventHandler(object sender, ActionEventArgs args);
-
     public interface ICommittable {
         object OnCommitting(Context context);
         object OnCommitted(Context context);
