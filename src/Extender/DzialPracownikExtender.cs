@@ -47,13 +47,12 @@ namespace dorbenor.timetracking.Extender
         }
 
         /// <summary>
-        /// The Dzial property is typed as KonfiguracjaUI and captioned Okres; OnChanged lets the
-        /// view refresh after each set.
+        /// The department to filter by; OnChanged lets the view refresh after each set.
         /// </summary>
         public class Params : ContextBase
         {
-            [Caption("Okres")]
-            public KonfiguracjaUI Dzial
+            [Caption("Dział")]
+            public Dzial Dzial
             {
                 get
                 {
@@ -76,7 +75,7 @@ namespace dorbenor.timetracking.Extender
             public Params(Context context) : base(context)
             {
             }
-            private KonfiguracjaUI dzial;
+            private Dzial dzial;
         }
     }
 }

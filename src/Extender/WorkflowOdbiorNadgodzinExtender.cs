@@ -13,12 +13,8 @@ namespace dorbenor.timetracking.Extender
     /// </summary>
     public class WorkflowOdbiorNadgodzinExtender
     {
-        /// <summary>
-        /// These context properties are static, so every instance shares the last assigned context
-        /// and workflow.
-        /// </summary>
-        [ContextAttribute] public static Context Context { get; set; }
-        [ContextAttribute] public static WFWorkflow Workflow { get; set; }
+        [ContextAttribute] public Context Context { get; set; }
+        [ContextAttribute] public WFWorkflow Workflow { get; set; }
 
         public OdbiorNadgodzin OdbiorNadgodzin
         {

@@ -29,16 +29,16 @@ namespace dorbenor.timetracking.Extender
                     return o;
                 }
 
-                NowyEtat w;
+                ZmianaEtatUmowa w;
 
                 if (this.Context == null)
                 {
                     this.Context = Soneta.Business.Context.Empty.Clone(o.Session);
                 }
 
-                // The check is on NowyEtat, so the record is set whenever no NowyEtat is present,
-                // whatever else the context holds.
-                this.Context.Get<NowyEtat>(out w);
+                // The context entry is set only when empty, so a record already placed there is
+                // kept.
+                this.Context.Get<ZmianaEtatUmowa>(out w);
 
                 if (w == null)
                 {

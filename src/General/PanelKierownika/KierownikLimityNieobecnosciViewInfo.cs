@@ -61,7 +61,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
 
 					foreach (LimitNieobecnosci row in view)
 					{
-						// The dictionary is keyed by Rekord, so a later row with the same key
+						// Rekord compares by definition and employee, so a later row of the same pair
 						// overwrites the earlier ID and the last row read wins.
 						rekordy[new Rekord(row.Definicja, row.Pracownik)] = row.ID;
 					}
@@ -94,7 +94,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
             args.Context.TryAdd(() => new WParams(args.Context));
         }
 
-		private class Rekord
+		private record Rekord
 		{
 			public DefinicjaLimitu Definicja;
 			public Pracownik Pracownik;
