@@ -54,7 +54,7 @@ namespace dorbenor.timetracking.Extender
 
             Soneta.Workflow.Config.WFDefinition def = anulowanie
                 ? Soneta.Workflow.StaticsWorkflowModule.GetWorkflow(Session).WFDefs.WgSymbolu[symbol]
-                : tt.DefWnioski.WgSymbol[symbol].KreatorWfWrokflow;
+                : tt.DefWnioski.WgSymbol[symbol]?.KreatorWfWrokflow;
 
             if (def == null)
             {

@@ -142,6 +142,7 @@ namespace dorbenor.timetracking.Tests
             var o = new Org(); o.LogIn(o.A); var s = o.Session; var wf = WFModule.GetInstance(s);
             object tile = symbol.EndsWith("WP") ? new WyjsciaPrywatneDashboardExtender { Session = s } : new NadgodzinyDashboardExtender { Session = s };
             object Start() => tile.GetType().GetMethod("New" + symbol).Invoke(tile, null);
+            Assert.Null(Start());
             var dw = symbol[0] == 'A' ? null : o.Add(TimeTrackingCoreModule.GetInstance(s).DefWnioski, new Core.DefWniosku { Symbol = symbol });
             Assert.Null(Start());
             Assert.Empty(wf.Workflows);
