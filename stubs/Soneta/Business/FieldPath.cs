@@ -58,8 +58,10 @@ namespace Soneta.Business {
                 return a == null ? (b == null ? 0 : -1) : 1;
             if (a is Row ra && b is Row rb)
                 return ra.ID.CompareTo(rb.ID);
-            a = Normalize(a);
-            b = Normalize(b);
+            if ((a is Date) != (b is Date)) {
+                a = Normalize(a);
+                b = Normalize(b);
+            }
             if (a.GetType() != b.GetType() && IsNumber(a) && IsNumber(b))
                 return Convert.ToDecimal(a).CompareTo(Convert.ToDecimal(b));
             if (a is IComparable ca && a.GetType() == b.GetType())
