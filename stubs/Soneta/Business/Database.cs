@@ -38,6 +38,9 @@ namespace Soneta.Business {
             open.LastOrDefault()?.Deleted.Add((row, before));
         }
 
+        /// <summary>Notes how to take back a change of a row's value, should the open transaction be taken back.</summary>
+        internal void Changed(Action undo) => open.LastOrDefault()?.Undone.Add(undo);
+
         internal Transaction Begin() {
             var t = new Transaction(this);
             open.Add(t);
@@ -52,12 +55,15 @@ namespace Soneta.Business {
             if (commit && outer != null) {
                 outer.Added.AddRange(t.Added);
                 outer.Deleted.AddRange(t.Deleted);
+                outer.Undone.AddRange(t.Undone);
             }
             else if (commit) {
                 foreach (var row in t.Added.Where(r => r.State == RowState.New))
                     row.State = RowState.Unchanged;
             }
             else {
+                for (var i = t.Undone.Count - 1; i >= 0; i--)
+                    t.Undone[i]();
                 for (var i = t.Deleted.Count - 1; i >= 0; i--) {
                     var (row, before) = t.Deleted[i];
                     Rows(row.table.Name).Add(row);
@@ -81,6 +87,7 @@ namespace Soneta.Business {
         private readonly Database database;
         internal readonly List<Row> Added = new List<Row>();
         internal readonly List<(Row row, RowState before)> Deleted = new List<(Row, RowState)>();
+        internal readonly List<Action> Undone = new List<Action>();
 
         internal Transaction(Database database) { this.database = database; }
 

@@ -43,6 +43,9 @@ namespace Soneta.Business {
             table.Database.Remove(this);
         }
 
+        /// <summary>Notes how to take back a change of the row's value; an open transaction taken back does it.</summary>
+        internal void Changed(Action undo) => table?.Database.Changed(undo);
+
         public virtual bool GetCanDelete() => state == RowState.New || state == RowState.Unchanged || state == RowState.Modified;
 
         public virtual bool IsReadOnly() => state == RowState.Deleted;

@@ -50,7 +50,7 @@ namespace Soneta.Kalend {
 
         public StrefaPracy(DzienPracy dzien) {
             DzienPracy = dzien;
-            Praca = new Przedzial();
+            Praca = new Przedzial(this);
         }
 
         public DzienPracy DzienPracy { get; }
@@ -69,11 +69,22 @@ namespace Soneta.Kalend {
         /// <summary>A start and a length; the end follows from them.</summary>
         public sealed class Przedzial {
 
-            /// <summary>Moves the range, keeping its length.</summary>
-            public Time OdGodziny { get; set; }
+            private readonly Row row;
+            private Time odGodziny, czas;
 
-            /// <summary>The length; changing it moves the end.</summary>
-            public Time Czas { get; set; }
+            internal Przedzial(Row row) { this.row = row; }
+
+            /// <summary>Moves the range, keeping its length; an open transaction taken back restores it.</summary>
+            public Time OdGodziny {
+                get => odGodziny;
+                set { var old = odGodziny; row.Changed(() => odGodziny = old); odGodziny = value; }
+            }
+
+            /// <summary>The length; changing it moves the end; an open transaction taken back restores it.</summary>
+            public Time Czas {
+                get => czas;
+                set { var old = czas; row.Changed(() => czas = old); czas = value; }
+            }
 
             /// <summary>The end; setting it changes the length.</summary>
             public Time DoGodziny {
