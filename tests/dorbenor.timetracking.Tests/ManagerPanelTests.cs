@@ -90,7 +90,8 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal((org.A, org.A.ID), (focused.Pracownik, page.FocusetData));
             focused.OnCommitted(ctx);
             Assert.True(focused.Edytowany);
-            Assert.Equal(list, (Person[])page.CustomViewInfo.Refresh(ctx, list));
+            Assert.False(list[0].Edytowany);
+            Assert.True(((Person[])page.CustomViewInfo.Refresh(ctx, list)).Single().Edytowany);
 
             org.Login.WebUserInstance = null;
             Assert.Empty((Person[])new EmployeesPage().CustomViewInfo.Open(org.Context()));

@@ -6,12 +6,17 @@ namespace dorbenor.timetracking.General.PanelKierownikaCzasPracy
   public partial class EmployeesPage
   {
     /// <summary>
-    /// Brings the grid's data source up to date with the list kept in the context, which holds the
-    /// Edytowany marks of persons edited since the list was built.
+    /// Brings the grid's data source up to date once the focused person's form was committed: the
+    /// list's entry of that person, found by the ID the action kept, is marked edited.
     /// </summary>
     private void _customViewInfo_UpdateDataSource(object sender, UpdateDataSourceEventArgs args)
     {
-      args.DataSource = GetListFromContext(args.Context)?.ToArray();
+      var list = GetListFromContext(args.Context);
+      foreach (var person in list.Where(aa))
+      {
+        person.Edytowany = true;
+      }
+      args.DataSource = list.ToArray();
     }
   }
 }
