@@ -58,6 +58,8 @@ namespace Soneta.Business {
                 return a == null ? (b == null ? 0 : -1) : 1;
             if (a is Row ra && b is Row rb)
                 return ra.ID.CompareTo(rb.ID);
+            if (a is Date da && b is Date db)
+                return da.CompareTo(db);
             a = Normalize(a);
             b = Normalize(b);
             if (a.GetType() != b.GetType() && IsNumber(a) && IsNumber(b))
