@@ -39,7 +39,7 @@ namespace dorbenor.timetracking.Extender
             {
                 return null;
             }
-            var config = TimeTracConfig.GetTimeTrackingConfig(this.Wniosek.Pracownik.Session);
+            var config = TimeTrackingConfig.GetTimeTrackingConfig(this.Wniosek.Pracownik.Session);
             switch (config.RodzajStruktury)
             {
                 case RodzajStruktury.Klasyczna:
@@ -79,7 +79,7 @@ namespace dorbenor.timetracking.Extender
             {
                 return null;
             }
-            var config = TimeTracConfig.GetTimeTrackingConfig(this.Wniosek.Pracownik.Session);
+            var config = TimeTrackingConfig.GetTimeTrackingConfig(this.Wniosek.Pracownik.Session);
             switch (config.RodzajStruktury)
             {
                 case RodzajStruktury.Klasyczna:

@@ -42,17 +42,15 @@ namespace dorbenor.timetracking.Model
     {
     }
 
-    /// <summary>The schedule settings page: the session's schedule calendars.</summary>
+    /// <summary>The schedule settings of the session, shown on the schedule settings page.</summary>
     public class TimeTrackinGrafikConfig
     {
         public TimeTrackinGrafikConfig(Session session)
         {
-            Session = session ?? throw new ArgumentNullException(nameof(session));
+            Session = session;
         }
 
         public Session Session { get; }
-
-        public View GrafikiKalendarzy => TimeTrackingModule.GetInstance(Session).GrafikiKal.CreateView();
     }
 
     /// <summary>An automatic task, by its symbol (e.g. SHG, SHC), and its run log.</summary>

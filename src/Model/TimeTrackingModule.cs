@@ -44,7 +44,7 @@ namespace dorbenor.timetracking.Model
         public ZatrudnienieWewnTable ZatrudnieniaWewn => GetTable(nameof(ZatrudnieniaWewn), () => new ZatrudnienieWewnTable(this, nameof(ZatrudnieniaWewn)));
         public ZmianaZatrudnienTable ZmianyZatrudnien => GetTable(nameof(ZmianyZatrudnien), () => new ZmianaZatrudnienTable(this, nameof(ZmianyZatrudnien)));
         public StrukturaWniosekTable StrukturyWniosek => GetTable(nameof(StrukturyWniosek), () => new StrukturaWniosekTable(this, nameof(StrukturyWniosek)));
-        public TimeTracConfig TimeTracConfig => GetTable(nameof(TimeTracConfig), () => new TimeTracConfig(this, nameof(TimeTracConfig)));
+        public Table<TimeTrackingConfig> TimeTracConfig => GetTable(nameof(TimeTracConfig), () => new Table<TimeTrackingConfig>(this, nameof(TimeTracConfig)));
         public Table<KonfiguracjaUI> KonfiguracjeUI => GetTable(nameof(KonfiguracjeUI), () => new Table<KonfiguracjaUI>(this, nameof(KonfiguracjeUI)));
         public AutoTaskTable AutoTasks => GetTable(nameof(AutoTasks), () => new AutoTaskTable(this, nameof(AutoTasks)));
         public AutoTaskLogTable AutoTasksLog => GetTable(nameof(AutoTasksLog), () => new AutoTaskLogTable(this, nameof(AutoTasksLog)));
@@ -391,17 +391,6 @@ namespace dorbenor.timetracking.Model
             public DzienPracyExtTable(Module module, string name) : base(module, name) { }
             public UniqueKey<DzienPracyExt> WgDzienPracy => new UniqueKey<DzienPracyExt>(this, "DzienPracy");
         }
-    }
-
-    /// <summary>
-    /// The table of the one settings row. Named like the module property, so callers that write
-    /// TimeTracConfig.GetTimeTrackingConfig reach the same getter as TimeTrackingConfig's.
-    /// </summary>
-    public class TimeTracConfig : Table<TimeTrackingConfig>
-    {
-        public TimeTracConfig(Module module, string name) : base(module, name) { }
-
-        public static TimeTrackingConfig GetTimeTrackingConfig(Session session) => TimeTrackingConfig.GetTimeTrackingConfig(session);
     }
 
     public static class StaticsTimeTrackingModule
