@@ -53,13 +53,13 @@ namespace dorbenor.timetracking.Tests
             var uw = org.Add(org.Kalend.DefinicjeLimitow, new DefinicjaLimitu { Nazwa = "UW" });
             var ok = org.Add(org.Kalend.DefinicjeLimitow, new DefinicjaLimitu { Nazwa = "OK" });
             var rok = FromTo.Year(Date.Today);
-            var miesiac = FromTo.Month(Date.Today);
-            foreach (var (p, d, okres) in new[] { (org.A, uw, rok), (org.A, uw, miesiac), (org.A, ok, rok), (org.B, uw, rok) })
+            var wczesniej = new FromTo(rok.From - 1, rok.To);
+            foreach (var (p, d, okres) in new[] { (org.A, uw, wczesniej), (org.A, uw, rok), (org.A, ok, rok), (org.B, uw, rok) })
                 org.Add(org.Kalend.LimNieobecnosci, new LimitNieobecnosci { Pracownik = p, Definicja = d, Okres = okres });
 
             var list = new KierownikLimityNieobecnosciViewInfo().Open(org.Context());
 
-            Assert.Equal(new[] { $"A OK {rok}", $"A UW {miesiac}", $"B UW {rok}" },
+            Assert.Equal(new[] { $"A UW {rok}", $"A OK {rok}", $"B UW {rok}" },
                 ((IEnumerable)list).Cast<LimitNieobecnosci>().Select(l => $"{l.Pracownik} {l.Definicja} {l.Okres}"));
         }
 
