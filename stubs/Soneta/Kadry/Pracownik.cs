@@ -12,7 +12,6 @@ namespace Soneta.Kadry {
     public class Pracownik : Row {
 
         public string Kod { get; set; }
-        public string Imie { get; set; }
         public string Nazwisko { get; set; }
 
         /// <summary>The operator (login account) the employee works under.</summary>
@@ -40,10 +39,7 @@ namespace Soneta.Kadry {
         /// <summary>The employee's absences; [date] gives the absence covering that day or null.</summary>
         public SubTable<Nieobecnosc> Nieobecnosci => KalendModule.GetInstance(this).Nieobecnosci.WgPracownik[this];
 
-        public override string ToString() {
-            var name = string.Join(" ", new[] { Nazwisko, Imie }.Where(s => !string.IsNullOrEmpty(s)));
-            return name.Length > 0 ? name : Kod ?? "";
-        }
+        public override string ToString() => Nazwisko ?? Kod ?? "";
     }
 
     /// <summary>The employee's data in force over Aktualnosc: the contract (Etat).</summary>

@@ -14,7 +14,6 @@ namespace Soneta.Kalend {
         public Table<Kalendarz> Kalendarze => GetTable("Kalendarze", () => new Table<Kalendarz>(this, "Kalendarze"));
         public DzienPracyTable DniPracy => GetTable("DniPracy", () => new DzienPracyTable(this));
         public StrefaPracyTable StrefyPracy => GetTable("StrefyPracy", () => new StrefaPracyTable(this));
-        public Table<DefinicjaStrefy> DefinicjeStref => GetTable("DefinicjeStref", () => new Table<DefinicjaStrefy>(this, "DefinicjeStref"));
         public NieobecnoscTable Nieobecnosci => GetTable("Nieobecnosci", () => new NieobecnoscTable(this));
         public DefNieobecnosci DefNieobecnosci => GetTable("DefNieobecnosci", () => new DefNieobecnosci(this));
         public LimitNieobecnosciTable LimNieobecnosci => GetTable("LimNieobecnosci", () => new LimitNieobecnosciTable(this));

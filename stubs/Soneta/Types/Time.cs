@@ -17,8 +17,6 @@ namespace Soneta.Types {
         public static bool IsEmptyOrZero(Time time) => time.minutes == 0;
 
         public int TotalMinutes => minutes;
-        public int Hours => minutes / 60;
-        public int Minutes => minutes % 60;
 
         public static Time operator +(Time a, Time b) => new Time(a.minutes + b.minutes);
         public static Time operator -(Time a, Time b) => new Time(a.minutes - b.minutes);

@@ -1,5 +1,4 @@
 // Stand-in for the host's core business module: feature definitions and workflow tasks.
-using Soneta.Business.App;
 using Soneta.Workflow;
 
 namespace Soneta.Business.Db {
@@ -9,8 +8,6 @@ namespace Soneta.Business.Db {
         public static BusinessModule GetInstance(ISessionable source) => source.Session.GetModule<BusinessModule>();
 
         public FeatureDefTable FeatureDefs => GetTable("FeatureDefs", () => new FeatureDefTable(this));
-        public Table<Operator> Operators => GetTable("Operators", () => new Table<Operator>(this, "Operators"));
-        public Table<TaskRow> Tasks => GetTable("Tasks", () => new Table<TaskRow>(this, "Tasks"));
 
         public class FeatureDefTable : Table<FeatureDefinition> {
             public FeatureDefTable(Module module) : base(module, "FeatureDefs") { }
