@@ -217,7 +217,6 @@ namespace dorbenor.timetracking.Model
         public class OkresKarmieniaTable : Table<OkresKarmienia>
         {
             public OkresKarmieniaTable(Module module, string name) : base(module, name) { }
-            public Key<OkresKarmienia> WgDeklaracjaKarmienie => new Key<OkresKarmienia>(this, "DeklaracjaKarmienie", "Okres.From");
             public UniqueKey<OkresKarmienia> WgWFWorkflow => new UniqueKey<OkresKarmienia>(this, "WFWorkflow");
         }
 
