@@ -62,13 +62,21 @@ namespace dorbenor.timetracking.Core
         /// </summary>
         public static KonfiguracjaCore TimeTrackingCoreConfig(this Session session)
         {
+            return SettingsRow(session, TimeTrackingCoreModule.GetInstance(session).Konfiguracje);
+        }
+
+        /// <summary>
+        /// The table's one settings row; when there is none yet, one is created with the defaults
+        /// and committed in its own transaction.
+        /// </summary>
+        internal static T SettingsRow<T>(Session session, Table<T> table) where T : Row, new()
+        {
             using (ITransaction t = session.Logout(true))
             {
-                var table = TimeTrackingCoreModule.GetInstance(session).Konfiguracje;
                 var config = table.FirstOrDefault();
                 if (config == null)
                 {
-                    config = new KonfiguracjaCore();
+                    config = new T();
                     table.AddRow(config);
                 }
                 t.Commit();

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Soneta.Business;
 using Soneta.Business.App;
 using Soneta.Kadry;
@@ -22,18 +21,7 @@ namespace dorbenor.timetracking.Model
         /// </summary>
         public static TimeTrackingConfig GetTimeTrackingConfig(Session session)
         {
-            using (ITransaction t = session.Logout(true))
-            {
-                var table = TimeTrackingModule.GetInstance(session).TimeTracConfig;
-                var config = table.FirstOrDefault();
-                if (config == null)
-                {
-                    config = new TimeTrackingConfig();
-                    table.AddRow(config);
-                }
-                t.Commit();
-                return config;
-            }
+            return Core.StaticsTimeTrackingCoreModule.SettingsRow(session, TimeTrackingModule.GetInstance(session).TimeTracConfig);
         }
     }
 

@@ -17,8 +17,6 @@ namespace Soneta.Business {
             return rows;
         }
 
-        internal IEnumerable<Row> AllRows => tables.Values.SelectMany(r => r);
-
         internal void Add(Table table, Row row, Session session) {
             if (row.State != RowState.Detached)
                 throw new InvalidOperationException("The row is already in a table.");

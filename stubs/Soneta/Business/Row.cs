@@ -23,22 +23,18 @@ namespace Soneta.Business {
     public abstract class Row : IRow, ISessionable {
 
         internal Table table;
-        private RowState state = RowState.Detached;
 
         public int ID { get; internal set; }
         public Guid Guid { get; internal set; }
         public Session Session { get; internal set; }
 
-        public RowState State {
-            get => state;
-            internal set => state = value;
-        }
+        public RowState State { get; internal set; } = RowState.Detached;
 
         public FeatureValues Features { get; } = new FeatureValues();
 
         /// <summary>The row leaves its table and keys; an open transaction can take the deletion back.</summary>
         public virtual void Delete() {
-            if (table == null || state == RowState.Deleted || state == RowState.Detached)
+            if (table == null || State == RowState.Deleted || State == RowState.Detached)
                 return;
             table.Database.Remove(this);
         }
@@ -46,9 +42,9 @@ namespace Soneta.Business {
         /// <summary>Notes how to take back a change of the row's value; an open transaction taken back does it.</summary>
         internal void Changed(Action undo) => table?.Database.Changed(undo);
 
-        public virtual bool GetCanDelete() => state == RowState.New || state == RowState.Unchanged || state == RowState.Modified;
+        public virtual bool GetCanDelete() => State == RowState.New || State == RowState.Unchanged || State == RowState.Modified;
 
-        public virtual bool IsReadOnly() => state == RowState.Deleted;
+        public virtual bool IsReadOnly() => State == RowState.Deleted;
 
         /// <summary>Values of user-defined features, by feature name.</summary>
         public sealed class FeatureValues {

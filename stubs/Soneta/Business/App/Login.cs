@@ -37,7 +37,7 @@ namespace Soneta.Business.App {
         /// <summary>Stores the current value of the owner's property, found by name.</summary>
         public void Save(object owner, string key, string property) => settings[key + "/" + property] = ReadProperty(owner, property);
 
-        internal static object ReadProperty(object owner, string property) {
+        private static object ReadProperty(object owner, string property) {
             for (var type = owner.GetType(); type != null; type = type.BaseType) {
                 var p = type.GetProperty(property, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
                 if (p != null)
