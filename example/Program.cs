@@ -69,7 +69,7 @@ WFWorkflow Workflow(string symbol)
 {
     var def = wf.WFDefs.WgSymbolu[symbol];
     if (def == null)
-        wf.WFDefs.AddRow(def = new WFDefinition { Symbol = symbol, Nazwa = symbol });
+        wf.WFDefs.AddRow(def = new WFDefinition { Symbol = symbol });
     var w = new WFWorkflow { WorkflowDefinition = def };
     wf.Workflows.AddRow(w);
     return w;

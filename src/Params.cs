@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Soneta.Business;
 using Soneta.Kadry;
-using Soneta.Kalend;
 using Soneta.Types;
 using dorbenor.timetracking.Enums;
 using Soneta.Kadry.UI.KadryNet;
@@ -103,51 +102,6 @@ namespace dorbenor.timetracking {
         }
 
 
-        [Caption("Badanie lekarskie")]
-        public DefinicjaBadaniaLekarskiego DefinicjaBadaniaLekarskiego {
-            get {
-                return Context.Contains(typeof(DefinicjaBadaniaLekarskiego)) ? (DefinicjaBadaniaLekarskiego)Context[typeof(DefinicjaBadaniaLekarskiego)] : null;
-            }
-            set {
-                Context[typeof(DefinicjaBadaniaLekarskiego)] = value;
-                Save();
-            }
-        }
-
-        [Caption("Limit")]
-        public DefinicjaLimitu DefinicjaLimitu {
-            get {
-                return Context.Contains(typeof(DefinicjaLimitu)) ? (DefinicjaLimitu)Context[typeof(DefinicjaLimitu)] : null;
-            }
-            set {
-                Context[typeof(DefinicjaLimitu)] = value;
-                Save();
-            }
-        }
-
-        [Caption("Nieobecność")]
-        public DefinicjaNieobecnosci DefinicjaNieobecnosci {
-            get {
-                return Context.Contains(typeof(DefinicjaNieobecnosci)) ? (DefinicjaNieobecnosci)Context[typeof(DefinicjaNieobecnosci)] : null;
-            }
-            set {
-                Context[typeof(DefinicjaNieobecnosci)] = value;
-                Save();
-            }
-        }
-
-        [Caption("Szkolenie BHP")]
-        public DefinicjaSzkoleniaBHP DefinicjaSzkoleniaBHP {
-            get {
-                return Context.Contains(typeof(DefinicjaSzkoleniaBHP)) ? (DefinicjaSzkoleniaBHP)Context[typeof(DefinicjaSzkoleniaBHP)] : null;
-            }
-            set {
-                Context[typeof(DefinicjaSzkoleniaBHP)] = value;
-                Save();
-            }
-        }
-
-
         #region konstruktor
 
         public WnioskiNetParams(Soneta.Business.Context context) : base(context) {
@@ -170,19 +124,11 @@ namespace dorbenor.timetracking {
             // The stored period wins; when nothing was stored the current month is used, not the
             // yearly default set in the constructor.
             SetContext(typeof(FromTo), Session.Login.Load(this, Key, "Okres", FromTo.Month(Date.Today)));
-            SetContext(typeof(DefinicjaBadaniaLekarskiego), Session.Login.Load(this, Key, "DefinicjaBadaniaLekarskiego"));
-            SetContext(typeof(DefinicjaLimitu), Session.Login.Load(this, Key, "DefinicjaLimitu"));
-            SetContext(typeof(DefinicjaNieobecnosci), Session.Login.Load(this, Key, "DefinicjaNieobecnosci"));
-            SetContext(typeof(DefinicjaSzkoleniaBHP), Session.Login.Load(this, Key, "DefinicjaSzkoleniaBHP"));
         }
 
         protected override void Save() {
             base.Save();
             Session.Login.Save(this, Key, "Okres");
-            Session.Login.Save(this, Key, "DefinicjaBadaniaLekarskiego");
-            Session.Login.Save(this, Key, "DefinicjaLimitu");
-            Session.Login.Save(this, Key, "DefinicjaNieobecnosci");
-            Session.Login.Save(this, Key, "DefinicjaSzkoleniaBHP");
         }
 
         #endregion (ladowanie/zapisywanie)

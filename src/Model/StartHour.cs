@@ -33,11 +33,6 @@ namespace dorbenor.timetracking.Model
         /// </summary>
         public static void StartHourSingleDayGeneruj(WFWorkflow workflow, Pracownik pracownik, FromTo okres)
         {
-            if (workflow == null)
-                throw new ArgumentNullException(nameof(workflow));
-            if (pracownik == null)
-                throw new ArgumentNullException(nameof(pracownik));
-
             var module = TimeTrackingModule.GetInstance(workflow);
             var startHour = new StartHour();
             module.StartHours.AddRow(startHour);

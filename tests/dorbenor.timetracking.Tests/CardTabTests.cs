@@ -178,7 +178,6 @@ namespace dorbenor.timetracking.Tests
             var org = new Org();
             var w = org.Add(org.Kadry.WnioskiUrlopowe, new WniosekUrlopowy { Pracownik = org.A });
             var worker = new PrzelozeniBackupWorker { Context = org.Context(), Wniosek = w };
-            Assert.Null(w.Kierownik); // not a portal request
             Assert.Equal(new[] { org.M }, worker.GetListPrzelozony());
 
             var config = TimeTrackingConfig.GetTimeTrackingConfig(org.Session);

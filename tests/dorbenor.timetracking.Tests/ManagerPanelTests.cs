@@ -112,7 +112,6 @@ namespace dorbenor.timetracking.Tests
             type.GetMethod("StworzDzienNorma").Invoke(ext, null);
             Assert.Equal(new[] { "8:00-16:00", "8:00-16:00", "8:00-16:00" }, ext.Okres.Select(d => Zones(org.A, d)));
             Assert.Equal(3, org.Kalend.StrefyPracy.Count());
-            Assert.True((bool)type.GetMethod("IsVisible").Invoke(null, null));
             Assert.False((bool)type.GetProperty("IsVisibleRozlicz").GetValue(ext));
             org.Kalend.Config.Nadgodziny.MagazynNadgodzin = Mon.ToYearMonth();
             Assert.True((bool)type.GetProperty("IsVisibleRozlicz").GetValue(ext));

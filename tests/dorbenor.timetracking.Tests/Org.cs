@@ -80,11 +80,11 @@ namespace dorbenor.timetracking.Tests
         public WFWorkflow Workflow(string symbol = "WF")
         {
             var wf = WFModule.GetInstance(Session);
-            var definicja = wf.WFDefs.WgSymbolu[symbol] ?? Add(wf.WFDefs, new WFDefinition { Symbol = symbol, Nazwa = symbol });
+            var definicja = wf.WFDefs.WgSymbolu[symbol] ?? Add(wf.WFDefs, new WFDefinition { Symbol = symbol });
             return Add(wf.Workflows, new WFWorkflow { WorkflowDefinition = definicja });
         }
 
-        /// <summary>A day of this month, or of the next when today is past it.</summary>
+        /// <summary>The day-th day counted from the first of this month (past the month's end it runs into the next).</summary>
         public static Date Day(int day) => Date.Today.FirstDayMonth().AddDays(day - 1);
 
         /// <summary>What the list shows, as "employee date" lines in list order.</summary>

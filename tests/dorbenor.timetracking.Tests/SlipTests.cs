@@ -18,7 +18,7 @@ namespace dorbenor.timetracking.Tests
         private static T Join<T>(params object[] values) where T : new()
         {
             var x = new T();
-            foreach (var p in typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
+            foreach (var p in typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance))
                 if (p.IsDefined(typeof(ContextAttribute)))
                     p.SetValue(x, values.First(p.PropertyType.IsInstanceOfType));
             return x;

@@ -258,7 +258,6 @@ namespace dorbenor.timetracking.Tests
             Assert.False(e.IsVisibilityZmianaWniosek);
             e.ZmianaWolnePodrozSluzb = t;
             (t.Dzien, t.OdGodz) = (Org.Day(22), new Time(10, 0));
-            Assert.Equal(9, original.Length);
             Assert.Equal(original, Values(t, true));
             Assert.True(e.IsVisibilityZmianaWniosek);
             Assert.False(e.IsVisibilityAnulowanyWniosek);

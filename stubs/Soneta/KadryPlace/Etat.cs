@@ -6,19 +6,14 @@ namespace Soneta.KadryPlace {
 
     public sealed class Etat {
 
-        private FromTo? okresZatrudnienia;
-
         /// <summary>The working-time calendar of the contract.</summary>
         public Kalendarz Kalendarz { get; set; }
 
         /// <summary>The contract's period.</summary>
         public FromTo Okres { get; set; } = FromTo.All;
 
-        /// <summary>The employment period; unless set, the contract's period.</summary>
-        public FromTo OkresZatrudnienia {
-            get => okresZatrudnienia ?? Okres;
-            set => okresZatrudnienia = value;
-        }
+        /// <summary>The employment period: the contract's period.</summary>
+        public FromTo OkresZatrudnienia => Okres;
 
         public Zaszeregowanie Zaszeregowanie { get; } = new Zaszeregowanie();
     }

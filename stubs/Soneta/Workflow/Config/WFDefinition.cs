@@ -8,7 +8,6 @@ namespace Soneta.Workflow.Config {
     public class WFDefinition : Row {
 
         public string Symbol { get; set; }
-        public string Nazwa { get; set; }
 
         /// <summary>The task a new process of this definition starts with.</summary>
         public TaskDefinition GetStartPoint() => new TaskDefinition(this);
