@@ -25,8 +25,9 @@ namespace dorbenor.timetracking {
                 return Context.Contains(typeof(FromTo)) ? (FromTo)Context[typeof(FromTo)] : FromTo.Empty;
             }
             set {
-                // Every assignment writes the context and saves both settings at once, so the
-                // constructor's defaults are persisted before Load runs.
+                // Every assignment writes the context and saves both settings at once; the
+                // constructors write their defaults to the context alone, so Load still finds the
+                // stored values.
                 Context[typeof(FromTo)] = value;
                 Save();
             }
@@ -52,8 +53,8 @@ namespace dorbenor.timetracking {
         /// current month and the empty employee.
         /// </summary>
         public WnioskiParams(Soneta.Business.Context context) : base(context) {
-            Okres = Date.Today.ToYearMonth();
-            Pracownik = null;
+            Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
+            Context[typeof(Pracownik)] = null;
             Load();
         }
 
@@ -111,7 +112,7 @@ namespace dorbenor.timetracking {
                         Date.Today;
             // Default is the whole year of that date, for example any day in 2024 gives the full
             // year 2024.
-            Okres = FromTo.Year(actual.Year);
+            Context[typeof(FromTo)] = FromTo.Year(actual.Year);
             Load();
         }
 
@@ -121,9 +122,8 @@ namespace dorbenor.timetracking {
 
         protected sealed override void Load() {
             base.Load();
-            // The stored period wins; when nothing was stored the current month is used, not the
-            // yearly default set in the constructor.
-            SetContext(typeof(FromTo), Session.Login.Load(this, Key, "Okres", FromTo.Month(Date.Today)));
+            // The stored period wins; when nothing was stored the constructor's default stays.
+            SetContext(typeof(FromTo), Session.Login.Load(this, Key, "Okres", Okres));
         }
 
         protected override void Save() {
@@ -176,8 +176,8 @@ namespace dorbenor.timetracking {
         #region konstruktor
 
         public StrukturaParams(Soneta.Business.Context context) : base(context) {
-            Pracownik = null;
-            TypStruktury = TypStruktury.Role;            
+            Context[typeof(Pracownik)] = null;
+            Context[typeof(TypStruktury)] = TypStruktury.Role;            
             Load();
         }
 

@@ -156,6 +156,8 @@ public class NieobecnosciDashboardExtender
     private LimitNieobecnosci[] Limity()
     {
         var pracownik = PobierzPracownika();
+        if (pracownik == null)
+            return [];
         var ph = pracownik[NaDzien];
 
         var definicje = TimeTrackingModule.GetInstance(Session).LimityKafla.WgDefLimituNieob.Select(lk => lk.DefLimituNieob).ToArray();
@@ -175,6 +177,8 @@ public class NieobecnosciDashboardExtender
     private Time CzasNieobecnosciWRoku()
     {
         var pracownik = PobierzPracownika();
+        if (pracownik == null)
+            return Time.Zero;
         var kalk = new KalkulatorPracy(pracownik);
         var ph = pracownik[NaDzien];
         var roczek = ph.Etat.OkresZatrudnienia * FromTo.Year(NaDzien);

@@ -64,7 +64,7 @@ namespace dorbenor.timetracking.Extender
           stareZarzadzenie.AnulowanieWFWorkflow = null;
           stareZarzadzenie.AnulowanieKierownik = null;
           stareZarzadzenie.StatusWniosku = StatusWniosku.Zatwierdzony;
-          foreach (Verifier verifier in stareZarzadzenie.Session.Verifiers)
+          foreach (Verifier verifier in stareZarzadzenie.Session.Verifiers.ToArray())
           {
             stareZarzadzenie.Session.Verifiers.Remove(verifier);
           }

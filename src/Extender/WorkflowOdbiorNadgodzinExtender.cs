@@ -51,7 +51,7 @@ namespace dorbenor.timetracking.Extender
 
                     // Every pending verifier in the session is removed, not only those of the
                     // released pickup.
-                    foreach (var item in odbiorNadgodzinOld.Session.Verifiers)
+                    foreach (var item in odbiorNadgodzinOld.Session.Verifiers.ToArray())
                         odbiorNadgodzinOld.Session.Verifiers.Remove(item);
                 }
 

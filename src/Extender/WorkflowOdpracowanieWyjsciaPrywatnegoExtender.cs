@@ -52,7 +52,7 @@ namespace dorbenor.timetracking.Extender
                     item.AnulowanieWFWorkflow = null;
                     item.AnulowanieKierownik = null;
                     item.StatusWniosku = StatusWniosku.Aktywny;
-                    foreach (Verifier verifier in item.Session.Verifiers)
+                    foreach (Verifier verifier in item.Session.Verifiers.ToArray())
                     {
                         item.Session.Verifiers.Remove(verifier);
                     }

@@ -55,7 +55,7 @@ public class WorkflowRejestracjaNadgodzinExtender
                 // Detaching returns the earlier registration to Zaakceptowany, so changing the
                 // selection leaves it as accepted.
                 RejestracjaNadgodzinRow.StatusWniosku = StatusWniosku.Zaakceptowany;
-                foreach (var verifierNieobecnosci in RejestracjaNadgodzinRow.Session.Verifiers)
+                foreach (var verifierNieobecnosci in RejestracjaNadgodzinRow.Session.Verifiers.ToArray())
                     RejestracjaNadgodzinRow.Session.Verifiers.Remove(verifierNieobecnosci);
             }
 

@@ -161,7 +161,7 @@ namespace dorbenor.timetracking.Extender
                         anulowanieNieobec.StatusWniosku = StatusWniosku.Zatwierdzony;
 
                         // Clears all pending verifiers of the session, not only those of this row.
-                        foreach (var v in anulowanieNieobec.Session.Verifiers)
+                        foreach (var v in anulowanieNieobec.Session.Verifiers.ToArray())
                         {
                             anulowanieNieobec.Session.Verifiers.Remove(v);
                         }

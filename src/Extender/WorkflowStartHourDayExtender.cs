@@ -109,7 +109,7 @@ namespace dorbenor.timetracking.Extender
             // time to zero.
             set
             {
-                if (!ListaGodzin().Contains(value))
+                if (value != "" && !ListaGodzin().Contains(value))
                 {
                     throw new Exception(UI.Strings.Ver_ListaOdGodzRejCzasuPracy);
                 }

@@ -57,7 +57,7 @@ namespace dorbenor.timetracking.Extender
                     anulowanieWolnePodrozSluzb.StatusWniosku = StatusWniosku.Zaakceptowany;
                     // Pending verifiers in the session are dropped so that checks raised for the
                     // released record do not block saving.
-                    foreach (Verifier verifier in anulowanieWolnePodrozSluzb.Session.Verifiers) anulowanieWolnePodrozSluzb.Session.Verifiers.Remove(verifier);
+                    foreach (Verifier verifier in anulowanieWolnePodrozSluzb.Session.Verifiers.ToArray()) anulowanieWolnePodrozSluzb.Session.Verifiers.Remove(verifier);
                 }
                 // Assigning null only releases the previous record and links nothing.
                 if (value == null) return;
@@ -163,7 +163,7 @@ namespace dorbenor.timetracking.Extender
                     zmianaWolnePodrozSluzb.ZmianaKierownik = null;
                     zmianaWolnePodrozSluzb.StatusWniosku = StatusWniosku.Zaakceptowany;
                     DaleteDanePrzedZmiany(zmianaWolnePodrozSluzb);
-                    foreach (Verifier verifier in zmianaWolnePodrozSluzb.Session.Verifiers) zmianaWolnePodrozSluzb.Session.Verifiers.Remove(verifier);
+                    foreach (Verifier verifier in zmianaWolnePodrozSluzb.Session.Verifiers.ToArray()) zmianaWolnePodrozSluzb.Session.Verifiers.Remove(verifier);
                 }
                 if (value == null) return;
                 value.StatusWniosku = StatusWniosku.ZmianaWniosekPracownik;

@@ -47,7 +47,7 @@ namespace dorbenor.timetracking.Extender
                     anulowanieWyjsciePrywatne.AnulowanieWFWorkflow = null;
                     anulowanieWyjsciePrywatne.AnulowanieKierownik = null;
                     anulowanieWyjsciePrywatne.StatusWniosku = StatusWniosku.Zaakceptowany;
-                    foreach (Verifier verifier in anulowanieWyjsciePrywatne.Session.Verifiers) anulowanieWyjsciePrywatne.Session.Verifiers.Remove(verifier);
+                    foreach (Verifier verifier in anulowanieWyjsciePrywatne.Session.Verifiers.ToArray()) anulowanieWyjsciePrywatne.Session.Verifiers.Remove(verifier);
                 }
                 // Null only releases the previous record.
                 if (value == null) return;

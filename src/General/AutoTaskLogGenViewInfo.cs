@@ -82,7 +82,7 @@ namespace dorbenor.timetracking.General {
             public WParams(Context context) : base(context)
             {
                 // Current month is only the default; Load replaces it with the stored period.
-                Okres = Date.Today.ToYearMonth();
+                Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
                 Load();
             }
 

@@ -60,7 +60,7 @@ namespace dorbenor.timetracking.General {
             public WParams(Context context) : base(context) {
                 // Clears the employee again after the base constructor, then reloads so the stored
                 // employee still takes effect.
-                Pracownik = null;
+                Context[typeof(Pracownik)] = null;
                 Load();
             }
 

@@ -66,8 +66,8 @@ namespace dorbenor.timetracking.General {
         public class WParams : WnioskiParams {
             public WParams(Context context) : base(context) {
                 // Repeats the base defaults, then reloads so stored values still override them.
-                Okres = Date.Today.ToYearMonth();
-                Pracownik = null;
+                Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
+                Context[typeof(Pracownik)] = null;
                 Load();
             }
 

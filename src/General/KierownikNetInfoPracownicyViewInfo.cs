@@ -59,9 +59,7 @@ public class KierownikNetInfoPracownicyViewInfo<T> : KierownikNetBaseViewInfo<T>
         if (pars.Pracownik != null)
             condNieobecnosci &= new FieldCondition.Equal(nameof(Nieobecnosc.Zrodlo), pars.Pracownik);
 
-        // Unlike the other filters, Empty is not excluded here, so an empty period is still
-        // applied as bounds.
-        if (pars.Okres != FromTo.All)
+        if (pars.Okres != FromTo.All && pars.Okres != FromTo.Empty)
         {
             // Overlap test: an absence is kept when it ends on or after the start and begins on or
             // before the end of the period.

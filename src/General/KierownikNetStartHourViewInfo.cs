@@ -67,7 +67,7 @@ namespace dorbenor.timetracking.General
             public WParams(Context context) : base(context)
             {
                 // Sets the current month before Load, so saved values can replace it.
-                Okres = Date.Today.ToYearMonth();
+                Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
                 Load();
             }
         }

@@ -86,7 +86,7 @@ namespace dorbenor.timetracking.General
             public WParams(Context context)
                 : base(context)
             {
-                Okres = new FromTo(Date.Today.AddDays(-6), Date.Today);
+                Context[typeof(FromTo)] = new FromTo(Date.Today.AddDays(-6), Date.Today);
                 Load();
             }
 

@@ -66,8 +66,8 @@ namespace dorbenor.timetracking.General
             {
                 // Defaults to the current month; Load runs last so stored values override these
                 // defaults.
-                Okres = Date.Today.ToYearMonth();
-                Pracownik = null;
+                Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
+                Context[typeof(Pracownik)] = null;
 
                 Load();
             }

@@ -72,8 +72,8 @@ namespace dorbenor.timetracking.General
             {
                 // Defaults to the current month, for example any day in March gives the whole of
                 // March; Load runs afterwards, so saved values can replace these defaults.
-                Okres = Date.Today.ToYearMonth();
-                Pracownik = null;
+                Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
+                Context[typeof(Pracownik)] = null;
                 Load();
             }
         }

@@ -68,8 +68,8 @@ namespace dorbenor.timetracking.General
             {
                 // Defaults to the current month with no employee, then Load may restore saved
                 // values.
-                Okres = Date.Today.ToYearMonth();
-                Pracownik = null;
+                Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
+                Context[typeof(Pracownik)] = null;
                 Load();
             }
         }

@@ -67,8 +67,8 @@ namespace dorbenor.timetracking.General
             public WParams(Context context) : base(context)
             {
                 // Defaults to the current month and no employee before Load runs.
-                Okres = Date.Today.ToYearMonth();
-                Pracownik = null;
+                Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
+                Context[typeof(Pracownik)] = null;
                 Load();
             }
         }

@@ -58,9 +58,9 @@ namespace dorbenor.timetracking.General
         {
             public WParams(Context context) : base(context)
             {
-                Pracownik = null;
+                Context[typeof(Pracownik)] = null;
                 // TypStruktury defaults to Urlop, though the view query never reads it.
-                TypStruktury = TypStruktury.Urlop;
+                Context[typeof(TypStruktury)] = TypStruktury.Urlop;
                 // Load runs after the defaults, so stored values win.
                 Load();
             }

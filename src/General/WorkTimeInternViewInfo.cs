@@ -66,8 +66,8 @@ namespace dorbenor.timetracking.General
             public WParams(Context context) : base(context)
             {
                 // Defaults to the current month and no employee; Load may replace both.
-                Okres = Date.Today.ToYearMonth();
-                Pracownik = null;
+                Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
+                Context[typeof(Pracownik)] = null;
                 Load();
             }
         }

@@ -75,8 +75,8 @@ namespace dorbenor.timetracking.General
       {
 
         // Defaults to the current month, which Load can then replace with the remembered period.
-        Okres = (FromTo)Date.Today.ToYearMonth();
-        Pracownik = null;
+        Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
+        Context[typeof(Pracownik)] = null;
 
         Load();
       }

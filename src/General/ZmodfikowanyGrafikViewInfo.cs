@@ -66,8 +66,8 @@ namespace dorbenor.timetracking.General
             public WParams(Context context) : base(context)
             {
                 // Starts on the current month with no employee; Load may then apply stored values.
-                Okres = Date.Today.ToYearMonth();
-                Pracownik = null;
+                Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
+                Context[typeof(Pracownik)] = null;
                 Load();
             }
         }

@@ -183,6 +183,13 @@ namespace dorbenor.timetracking.Tests
         }
 
         [Fact]
+        public void LeaveTileOfAnOperatorWhoIsNoEmployeeShowsNothingLeft()
+        {
+            var e = new NieobecnosciDashboardExtender { Session = new Org().Session };
+            Assert.Equal((0.0, 0m), (e.Pozostalo, e.Podstawa));
+        }
+
+        [Fact]
         public void LeaveTileStartsLeaveOrCancellationAndOpensTheLimitsPage()
         {
             var o = new Org(); o.LogIn(o.A);

@@ -166,6 +166,17 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal("L4:1:0:00-0:00", Absences(org.A));
             Assert.Equal("-", Zones(org.A, Mon + 2));
             Assert.Empty(org.Kalend.StrefyPracy);
+
+            // An absence the host will not delete keeps its work day.
+            WorkDay(org, Mon + 2);
+            org.Add(org.Kalend.Nieobecnosci, new Kept(org.A) { Okres = FromTo.Day(Mon + 2), Definicja = Def(org, "UW"), OdGodziny = new Time(10, 0), DoGodziny = new Time(12, 0) });
+            DeleteAbsences(org, FromTo.Day(Mon + 2));
+            Assert.Equal("8:00-16:00", Zones(org.A, Mon + 2));
+        }
+
+        sealed class Kept(Pracownik p) : NieobecnośćPracownika(p)
+        {
+            public override bool GetCanDelete() => false;
         }
 
         [Fact] // J50 error path

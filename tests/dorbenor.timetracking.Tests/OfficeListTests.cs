@@ -32,7 +32,7 @@ namespace dorbenor.timetracking.Tests
         [InlineData(typeof(PublikacjaGrafikuViewInfo), typeof(PublikacjaGrafiku), "Data", "Kierownik")]
         [InlineData(typeof(ZmodfikowanyGrafikViewInfo), typeof(ZmodfikowanyGrafik), "Data", "Kierownik")]
         public void OfficeListShowsTheMonthAndEmployeeChosen(Type view, Type row, string date = "Dzien", string who = "Pracownik") =>
-            Assert.Equal(new[] { "12", "1", "01" }, Steps(view, row, date, who));
+            Assert.Equal(new[] { "12", "1", "01", "01" }, Steps(view, row, date, who));
 
         [Theory]
         [InlineData(typeof(StartHour), "OkresDzien")]
@@ -65,7 +65,7 @@ namespace dorbenor.timetracking.Tests
         [InlineData(typeof(DeklaracjaKarmienie), null, "Pracownik", "012 012 012")]
         [InlineData(typeof(WakatBudzet), null, "Przelozony", "012 012 012")]
         public void StandardListFiltersEachTypeOfItsMap(Type row, string date = "Dzien", string who = "Pracownik", string expected = "12 1 01") =>
-            Assert.Equal(expected.Split(' '), Steps(typeof(StandardViewInfo<>).MakeGenericType(row), row, date, who));
+            Assert.Equal(expected.Split(' ').Append(expected.Split(' ')[2]), Steps(typeof(StandardViewInfo<>).MakeGenericType(row), row, date, who));
 
         [Fact]
         public void StandardListOfATypeOutsideItsMapThrows() =>
@@ -84,6 +84,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal(all, Names(list.Open(ctx)));
             ((dynamic)ctx[view.GetNestedType("WParams")]).Pracownik = org.A;
             Assert.Equal(new string('A', all.Count(c => c == 'A')), Names(list.Open(ctx)));
+            Assert.Equal(new string('A', all.Count(c => c == 'A')), Names(list.Open(org.Context())));
         }
 
         // Logs 0 = SHC last month, 1 = SHC this month, 2 = SHG this month.
@@ -102,6 +103,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal(month, Ids(list.Open(ctx), rows));
             ((dynamic)ctx[view.GetNestedType("WParams")]).Okres = FromTo.Empty;
             Assert.Equal(all, Ids(list.Open(ctx), rows));
+            Assert.Equal(all, Ids(list.Open(org.Context()), rows));
         }
 
         [Fact]
@@ -135,6 +137,9 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal("1320", Ids(list.Open(ctx), rows));
             pars.Okres = new FromTo(Date.MinValue, Date.Today.AddDays(-2));
             Assert.Equal("13", Ids(list.Open(ctx), rows));
+            pars.Okres = FromTo.Empty;
+            pars.Pokaz = LogPowiadomienPokaz.TylkoZProblemem;
+            Assert.Equal("2", Ids(list.Open(org.Context()), rows));
         }
 
         [Fact]
@@ -160,6 +165,7 @@ namespace dorbenor.timetracking.Tests
             steps.Add(Ids(list.Open(ctx), rows));
             pars.Okres = FromTo.Empty;
             steps.Add(Ids(list.Open(ctx), rows));
+            steps.Add(Ids(list.Open(org.Context()), rows));
             return steps.ToArray();
         }
 

@@ -143,19 +143,20 @@ namespace dorbenor.timetracking.Tests
             Assert.True(KierownikNetStartHourViewInfo.IsVisible(ctx));
         }
 
-        // J40-J45: results for the default period; this month; All; employee C; no employee and
-        // another definition; then the employee and definition pick lists.
+        // J40-J45: results for the default period; this month; All; Empty; employee C; no employee
+        // and another definition; the same reopened in a new context; then the employee and
+        // definition pick lists.
         [Theory]
-        [InlineData(typeof(KierownikNetInfoPracownicyViewInfo<BadanieLekarskie>), typeof(BadanieLekarskie), "A;A;A B;;")]
-        [InlineData(typeof(KierownikNetInfoPracownicyViewInfo<LimitNieobecnosci>), typeof(LimitNieobecnosci), "A;A;A B;;")]
-        [InlineData(typeof(KierownikNetInfoPracownicyViewInfo<Nieobecnosc>), typeof(Nieobecnosc), "A;A;B A;;")]
-        [InlineData(typeof(KierownikNetInfoPracownicyViewInfo<Pracownik>), typeof(Pracownik), "A;A;A B;;A B")]
-        [InlineData(typeof(KierownikNetInfoPracownicyViewInfo<SzkolenieBHP>), typeof(SzkolenieBHP), "A;A;A B;;")]
-        [InlineData(typeof(KierownikBadaniaLekarskieViewInfo), typeof(BadanieLekarskie), "A B;A;A B;C;;A B;D E")]
-        [InlineData(typeof(KierownikLimityNieobecnosciViewInfo), typeof(LimitNieobecnosci), "A;A;A;C;;A B;D E")]
-        [InlineData(typeof(KierownikListaNieobecnosciViewInfo), typeof(Nieobecnosc), "A;A;A B;C;;A B;D E")]
-        [InlineData(typeof(KierownikListaPracownikowViewInfo), typeof(Pracownik), "A;A;A B;C;A B;A B;D E")]
-        [InlineData(typeof(KierownikSzkoleniaBHPViewInfo), typeof(SzkolenieBHP), "A B;A;A B;C;;A B;D E")]
+        [InlineData(typeof(KierownikNetInfoPracownicyViewInfo<BadanieLekarskie>), typeof(BadanieLekarskie), "A;A;A B;A B;;;")]
+        [InlineData(typeof(KierownikNetInfoPracownicyViewInfo<LimitNieobecnosci>), typeof(LimitNieobecnosci), "A;A;A B;A B;;;")]
+        [InlineData(typeof(KierownikNetInfoPracownicyViewInfo<Nieobecnosc>), typeof(Nieobecnosc), "A;A;B A;B A;;;")]
+        [InlineData(typeof(KierownikNetInfoPracownicyViewInfo<Pracownik>), typeof(Pracownik), "A;A;A B;A B;;A B;A B")]
+        [InlineData(typeof(KierownikNetInfoPracownicyViewInfo<SzkolenieBHP>), typeof(SzkolenieBHP), "A;A;A B;A B;;;")]
+        [InlineData(typeof(KierownikBadaniaLekarskieViewInfo), typeof(BadanieLekarskie), "A;A;A B;A B;C;;;A B;D E")]
+        [InlineData(typeof(KierownikLimityNieobecnosciViewInfo), typeof(LimitNieobecnosci), "A;A;A;A;C;;;A B;D E")]
+        [InlineData(typeof(KierownikListaNieobecnosciViewInfo), typeof(Nieobecnosc), "A;A;A B;A B;C;;;A B;D E")]
+        [InlineData(typeof(KierownikListaPracownikowViewInfo), typeof(Pracownik), "A;A;A B;A B;C;A B;A B;A B;D E")]
+        [InlineData(typeof(KierownikSzkoleniaBHPViewInfo), typeof(SzkolenieBHP), "A;A;A B;A B;C;;;A B;D E")]
         public void ManagerInfoListsFilterSubordinatesByPeriodEmployeeAndDefinition(Type vi, Type t, string expected)
         {
             var o = new Org();
@@ -176,11 +177,14 @@ namespace dorbenor.timetracking.Tests
             seen.Add(Who(info.Open(ctx)));
             set("Okres", FromTo.All);
             seen.Add(Who(info.Open(ctx)));
+            set("Okres", FromTo.Empty);
+            seen.Add(Who(info.Open(ctx)));
             set("Pracownik", o.C);
             seen.Add(Who(info.Open(ctx)));
             set("Pracownik", null);
             set(p.GetType().GetProperty("Definicja") != null ? "Definicja" : defType.Name, defs[1]);
             seen.Add(Who(info.Open(ctx)));
+            seen.Add(Who(info.Open(o.Context())));
             if (p.GetType().GetMethod("GetListPracownik") is MethodInfo lp)
             {
                 seen.Add(Who(((LookupInfo.EnumerableItem)lp.Invoke(p, null)).Items));

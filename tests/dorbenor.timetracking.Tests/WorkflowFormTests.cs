@@ -181,6 +181,7 @@ namespace dorbenor.timetracking.Tests
             var first = expected[0];
             Set(e, prop, first);
             Assert.Equal(new object[] { cancel, wf, org.M }, Link(first));
+            org.Session.Verifiers.Add(new Verifier("", () => true));
             Set(e, prop, last);
             Assert.Equal(new object[] { restore, null, null }, Link(first));
             Assert.Equal(new object[] { cancel, wf, org.M }, Link(last));

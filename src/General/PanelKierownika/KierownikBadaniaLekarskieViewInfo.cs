@@ -90,6 +90,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
             public WParams(Context context)
 							: base(context)
             {
+                Load();
             }
 
             [Caption("Okres")]
@@ -169,7 +170,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 SetContext(typeof(DefinicjaBadaniaLekarskiego), LoadProperty("Definicja", key));               
                 object obj = LoadProperty("Okres", key);
                 // With nothing remembered the period defaults to the whole current year.
-                Okres = obj == null ? FromTo.Year(Date.Today.Year) : (FromTo)obj;
+                Context[typeof(FromTo)] = obj == null ? FromTo.Year(Date.Today.Year) : (FromTo)obj;
                 obj = LoadProperty("Pracownik", key);
                 Pracownik = obj == null ? null : (Pracownik)obj;
             }

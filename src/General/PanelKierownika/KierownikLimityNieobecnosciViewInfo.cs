@@ -116,6 +116,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
 			{
 				ostatni = true;
 				dzien = Date.Today;
+				Load();
 			}
 
 			[Caption("Okres")]
@@ -187,12 +188,10 @@ namespace dorbenor.timetracking.General.PanelKierownika
 			{
 				SetContext(typeof(DefinicjaLimitu), LoadProperty("Definicja", key));
 				object obj = LoadProperty("Okres", key);
-				Okres = obj == null ? FromTo.Year(Date.Today.Year) : (FromTo)obj;
-				// Casts the stored value directly, so an absent value is not replaced by a default
-				// as the others are.
-				Ostatni = (bool)LoadProperty("Ostatni", key);
+				Context[typeof(FromTo)] = obj == null ? FromTo.Year(Date.Today.Year) : (FromTo)obj;
+				ostatni = LoadProperty("Ostatni", key, true);
 				obj = LoadProperty("Dzien", key);
-				Dzien = obj == null ? Date.Today : (Date)obj;
+				dzien = obj == null ? Date.Today : (Date)obj;
 				obj = LoadProperty("Pracownik", key);
 				Pracownik = obj == null ? null : (Pracownik)obj;
 			}

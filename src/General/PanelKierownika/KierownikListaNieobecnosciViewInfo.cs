@@ -45,7 +45,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
       View view = KalendModule.GetInstance(pars.Context).Nieobecnosci.CreateView();
       // Keeps absences that overlap the period: ending on or after its start and starting on or
       // before its end.
-      if (pars.Okres != FromTo.All)
+      if (pars.Okres != FromTo.All && pars.Okres != FromTo.Empty)
       {
         view.Condition &= new FieldCondition.GreaterEqual("Okres.To", pars.Okres.From);
         view.Condition &= new FieldCondition.LessEqual("Okres.From", pars.Okres.To);
@@ -101,8 +101,9 @@ namespace dorbenor.timetracking.General.PanelKierownika
       public WParams(Context context)
               : base(context)
       {
-        // Defaults to the current month; the constructor does not call Load itself.
-        Okres = FromTo.Month(Date.Today.Year, Date.Today.Month);
+        // Defaults to the current month, which Load can then replace with the remembered period.
+        Context[typeof(FromTo)] = FromTo.Month(Date.Today.Year, Date.Today.Month);
+        Load();
       }
 
       #region  LOAD/Save

@@ -104,8 +104,9 @@ namespace dorbenor.timetracking.General.PanelKierownika
             {
                 // Defaults to the current calendar month, e.g. 1 to 31 March when opened in March,
                 // and to today.
-                Okres = FromTo.Month(Date.Today.Year, Date.Today.Month);
-                Date = Date.Today;
+                Context[typeof(FromTo)] = FromTo.Month(Date.Today.Year, Date.Today.Month);
+                Context[typeof(Date)] = Date.Today;
+                Load();
             }
 
             [Caption("Okres")]

@@ -89,7 +89,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
         public class WParams : ContextBase
         {
             public WParams(Context context)
-                : base(context) { }
+                : base(context) { Load(); }
             [Caption("Okres")]
             public FromTo Okres
             {
@@ -173,7 +173,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 value = LoadProperty("Okres", key);
                 // With no saved period the default is the whole current year, unlike the monthly
                 // default in the employee list.
-                Okres = ((value == null) ? FromTo.Year(Date.Today.Year) : ((FromTo)value));
+                Context[typeof(FromTo)] = ((value == null) ? FromTo.Year(Date.Today.Year) : ((FromTo)value));
 
                 value = LoadProperty("Pracownik", key);
                 Pracownik = ((value == null) ? null : ((Pracownik)value));

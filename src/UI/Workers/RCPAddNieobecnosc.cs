@@ -75,11 +75,11 @@ public class RCPAddNieobecnosc
                     dzienPracy.Delete();
                 }
                 // Vacation code is compared case-sensitively here, while "uok" below ignores case.
-                if (Params.DefNieobecnosci.Kod == "UWYP")
+                if (Params.DefNieobecnosci?.Kod == "UWYP")
                 {
                     nieobecnosc.Urlop.Przyczyna = Params.PrzyczynaUrlopu;
                 }
-                if (Params.DefNieobecnosci.Kod.ToLower() == "uok")
+                if (Params.DefNieobecnosci?.Kod.ToLower() == "uok")
                 {
                     nieobecnosc.Okolicznosciowy.Przyczyna = Params.PrzyczynaUrlopuOkolicznościowego;
                     UrlopOkolicznosciowyVerifier(Params.PrzyczynaUrlopuOkolicznościowego, Params.Okres);

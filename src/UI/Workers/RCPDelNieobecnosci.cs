@@ -46,19 +46,19 @@ public class RCPDelNieobecnosci
                         if (nieobecnosc.GetCanDelete())
                         {
                             nieobecnosc.Delete();
-                        }
-                        // For a single-day hourly absence the whole work day and its zones are
-                        // removed, not just the absence hours restored.
-                        if (!nieobecnosc.Całodzienna() && okres.Days == 1)
-                        {
-                            var dzienPracy = KalendModule.GetInstance(Context.Session).DniPracy.WgPracownik[Person.Pracownik][nieobecnosc.Okres.From];
-                            if (dzienPracy != null)
+                            // For a single-day hourly absence the whole work day and its zones are
+                            // removed, not just the absence hours restored.
+                            if (!nieobecnosc.Całodzienna() && okres.Days == 1)
                             {
-                                foreach (var sp in dzienPracy.Strefy)
+                                var dzienPracy = KalendModule.GetInstance(Context.Session).DniPracy.WgPracownik[Person.Pracownik][nieobecnosc.Okres.From];
+                                if (dzienPracy != null)
                                 {
-                                    sp.Delete();
+                                    foreach (var sp in dzienPracy.Strefy)
+                                    {
+                                        sp.Delete();
+                                    }
+                                    dzienPracy.Delete();
                                 }
-                                dzienPracy.Delete();
                             }
                         }
                     }

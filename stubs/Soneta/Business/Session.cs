@@ -65,8 +65,7 @@ namespace Soneta.Business {
                 throw new InvalidOperationException(failed.Description);
         }
 
-        /// <summary>Enumerates a copy, so verifiers can be removed while enumerating.</summary>
-        public IEnumerator<Verifier> GetEnumerator() => items.ToList().GetEnumerator();
+        public IEnumerator<Verifier> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }
