@@ -30,9 +30,8 @@ namespace dorbenor.timetracking.Extender
             // time.
             viewInfo.CreateView += delegate (object sender, CreateViewEventArgs args)
             {
-                var autoTasks = TimeTrackingModule.GetInstance(Session);
-                View autoTaskView = autoTasks.AutoTasks.CreateView();
-                args.View = autoTaskView;
+                var tt = TimeTrackingModule.GetInstance(Session);
+                args.View = tt.AutoTasks.CreateView();
             };
             return viewInfo;
         }

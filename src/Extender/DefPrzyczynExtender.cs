@@ -36,9 +36,8 @@ namespace dorbenor.timetracking.Extender
             ViewInfo viewInfo = new ViewInfo();
             viewInfo.CreateView += delegate (object sender, CreateViewEventArgs args)
             {
-                var defPrzyczyny = TimeTrackingModule.GetInstance(Session);
-                View definicjaView = (View)defPrzyczyny.DefPrzyczyn.WgDefinicja[DefWniosku].CreateView();
-                args.View = definicjaView;
+                var tt = TimeTrackingModule.GetInstance(Session);
+                args.View = tt.DefPrzyczyn.WgDefinicja[DefWniosku].CreateView();
             };
             return viewInfo;
         }

@@ -20,9 +20,8 @@ namespace dorbenor.timetracking.Extender
             ViewInfo viewInfo = new ViewInfo();
             viewInfo.CreateView += delegate (object sender, CreateViewEventArgs args)
             {
-                var definicje = TimeTrackingModule.GetInstance(Session);
-                View definicjaView = (View)definicje.DefWnioski.CreateView();
-                args.View = definicjaView;
+                var tt = TimeTrackingModule.GetInstance(Session);
+                args.View = tt.DefWnioski.CreateView();
             };
             return viewInfo;
         }

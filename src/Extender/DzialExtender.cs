@@ -21,8 +21,7 @@ namespace dorbenor.timetracking.Extender
             viewInfo.CreateView += delegate (object sender, CreateViewEventArgs args)
             {
                 var tt = TimeTrackingModule.GetInstance(Session);
-                View viewDzial = (View)tt.Dzialy.CreateView();
-                args.View = viewDzial;
+                args.View = tt.Dzialy.CreateView();
             };
             return viewInfo;
         }

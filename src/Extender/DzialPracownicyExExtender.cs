@@ -25,8 +25,7 @@ namespace dorbenor.timetracking.Extender
             {
                 var tt = TimeTrackingModule.GetInstance(Session);
                 // Only the rows filed under this Dzial in the WgDzial key are used.
-                View dzialPracVie = (View)tt.DzialPracownicy.WgDzial[Dzial].CreateView();
-                args.View = dzialPracVie;
+                args.View = tt.DzialPracownicy.WgDzial[Dzial].CreateView();
             };
             return viewInfo;
         }

@@ -34,7 +34,7 @@ namespace dorbenor.timetracking.Extender
                     // The indexer expects Params to have been added by InitContext first.
                     Params pars = (Params)args.Context[typeof(Params)];
                     var tt = TimeTrackingModule.GetInstance(Session);
-                    View dzialPracView = (View)tt.DzialPracownicy.WgDzial.CreateView();
+                    View dzialPracView = tt.DzialPracownicy.WgDzial.CreateView();
                     // With no department picked, every department-employee row is listed.
                     if (pars.Dzial != null)
                     {

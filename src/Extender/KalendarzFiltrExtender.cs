@@ -28,8 +28,7 @@ namespace dorbenor.timetracking.Extender
             viewInfo.CreateView += delegate (object sender, CreateViewEventArgs args)
             {
                 var tt = TimeTrackingModule.GetInstance(Session);
-                View view = (View)tt.DefWnioskiKal.WgDefWniosku[Definicja].CreateView();
-                args.View = view;
+                args.View = tt.DefWnioskiKal.WgDefWniosku[Definicja].CreateView();
             };
             return viewInfo;
         }

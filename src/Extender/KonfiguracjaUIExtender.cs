@@ -28,9 +28,8 @@ namespace dorbenor.timetracking.Extender
             ViewInfo viewInfo = new ViewInfo();
             viewInfo.CreateView += delegate (object sender, CreateViewEventArgs args)
             {
-                var konf = TimeTrackingModule.GetInstance(Session);
-                View konfiguracjaView = (View)konf.KonfiguracjeUI.CreateView();
-                args.View = konfiguracjaView;
+                var tt = TimeTrackingModule.GetInstance(Session);
+                args.View = tt.KonfiguracjeUI.CreateView();
             };
             return viewInfo;
         }
