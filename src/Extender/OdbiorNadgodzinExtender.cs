@@ -10,7 +10,7 @@ namespace dorbenor.timetracking.Extender
     /// </summary>
     public class OdbiorNadgodzinExtender
     {
-        [ContextAttribute] public global::Soneta.Business.Session Session { get; set; }
+        [ContextAttribute] public Session Session { get; set; }
         [ContextAttribute] public Login Login { get; set; }
         [ContextAttribute] public PracHistoria PracHistoria { get; set; }
 
@@ -22,8 +22,8 @@ namespace dorbenor.timetracking.Extender
             // moment.
             viewInfo.CreateView += (sender, args) =>
             {
-                TimeTrackingModule table = TimeTrackingModule.GetInstance(Session);
-                args.View = table.OdbNadgodzin.WgPracownik[PracHistoria.Pracownik].CreateView();
+                TimeTrackingModule tt = TimeTrackingModule.GetInstance(Session);
+                args.View = tt.OdbNadgodzin.WgPracownik[PracHistoria.Pracownik].CreateView();
             };
             return viewInfo;
         }

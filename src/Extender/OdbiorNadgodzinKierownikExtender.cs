@@ -10,7 +10,7 @@ namespace dorbenor.timetracking.Extender
     /// </summary>
     public class OdbiorNadgodzinKierownikExtender
     {
-        [ContextAttribute] public global::Soneta.Business.Session Session { get; set; }
+        [ContextAttribute] public Session Session { get; set; }
         [ContextAttribute] public Login Login { get; set; }
         [ContextAttribute] public PracHistoria PracHistoria { get; set; }
 
@@ -22,8 +22,8 @@ namespace dorbenor.timetracking.Extender
             // that time.
             viewInfo.CreateView += (sender, args) =>
             {
-                TimeTrackingModule table = TimeTrackingModule.GetInstance(Session);
-                args.View = table.OdbNadgodzinKier.WgPracownik[PracHistoria.Pracownik].CreateView();
+                TimeTrackingModule tt = TimeTrackingModule.GetInstance(Session);
+                args.View = tt.OdbNadgodzinKier.WgPracownik[PracHistoria.Pracownik].CreateView();
             };
 
             return viewInfo;

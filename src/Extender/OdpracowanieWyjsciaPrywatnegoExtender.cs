@@ -12,7 +12,7 @@ namespace dorbenor.timetracking.Extender
     /// </summary>
     public class OdpracowanieWyjsciaPrywatnegoExtender
     {
-        [ContextAttribute] public global::Soneta.Business.Session Session { get; set; }
+        [ContextAttribute] public Session Session { get; set; }
         [ContextAttribute] public Login Login { get; set; }
         [ContextAttribute] public PracHistoria PracHistoria { get; set; }
 
@@ -22,8 +22,8 @@ namespace dorbenor.timetracking.Extender
             // The view is created only on demand, reading the employee when the list asks for it.
             viewInfo.CreateView += (sender, args) =>
             {
-                TimeTrackingModule table = TimeTrackingModule.GetInstance(Session);
-                args.View = table.OdpWejPrywatne.WgPracownik[PracHistoria.Pracownik].CreateView();
+                TimeTrackingModule tt = TimeTrackingModule.GetInstance(Session);
+                args.View = tt.OdpWejPrywatne.WgPracownik[PracHistoria.Pracownik].CreateView();
             };
             return viewInfo;
         }
