@@ -42,9 +42,9 @@ public class NieobecnosciDashboardExtender
     {
         get
         {
-            var (przepracowane, przeniesione, bazaLimitu, norma, wymiar) = ObliczSkladoweLimitow();
+            var (przeniesienie, limit, zmiana, norma, wymiar) = ObliczSkladoweLimitow();
             var wykorzystane = CzasNieobecnosciWRoku();
-            var bilans = przepracowane + przeniesione + bazaLimitu - wykorzystane;
+            var bilans = przeniesienie + limit + zmiana - wykorzystane;
             return Math.Round(Dni(norma, wymiar, bilans), 2);
         }
     }
@@ -130,11 +130,11 @@ public class NieobecnosciDashboardExtender
     private object StartWf(string symbol)
     {
         var defworkflow = Session.GetWorkflow().WFDefs.WgSymbolu[symbol];
-        var login = Session.Login.CreateSession(false, false);
-        var context = Context.Empty.Clone(login);
+        var session = Session.Login.CreateSession(false, false);
+        var context = Context.Empty.Clone(session);
         // The workflow starts in a new session opened from the same login, not in the tile's
         // session.
-        return ((WFDefinition)login[defworkflow]).GetStartPoint().StartProcessUI(null, context);
+        return ((WFDefinition)session[defworkflow]).GetStartPoint().StartProcessUI(null, context);
     }
 
     public bool IsVisible()
@@ -191,11 +191,10 @@ public class NieobecnosciDashboardExtender
             if (Limity().FirstOrDefault() != null)
                 if (definicje.Contains(n.Definicja.Limit))
                 {
-                    var nieobecnosc = (Nieobecnosc)n;
                     // A one-day absence uses its own norm when that norm is positive. Otherwise
                     // the plan norm is taken, limited to the part that falls within the year.
-                    if (n.Okres.Days == 1 && nieobecnosc.Norma > Time.Zero)
-                        wykorzystano += nieobecnosc.Norma;
+                    if (n.Okres.Days == 1 && n.Norma > Time.Zero)
+                        wykorzystano += n.Norma;
                     else
                         wykorzystano += kalk.Plan.Norma(n.Okres * roczek).Czas;
                 }
