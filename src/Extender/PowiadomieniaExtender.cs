@@ -35,8 +35,7 @@ namespace dorbenor.timetracking.Extender
                 return;
             }
 
-            WFWorkflow wfWorkflow = task.WFWorkflow;
-            Wniosek = WFWorkflowExtensions.WgWFWorkflow(wfWorkflow);
+            Wniosek = WFWorkflowExtensions.WgWFWorkflow(task.WFWorkflow);
         }
 
         public string Nazwa
@@ -47,11 +46,11 @@ namespace dorbenor.timetracking.Extender
                 // than Polish.
                 if (Wniosek is IWniosekBase wniosek)
                 {
-                    var x = new PracownikWebUserInfoWorker()
+                    var wuInfo = new PracownikWebUserInfoWorker()
                     {
                         Pracownik = ((ISessionable)this.Wniosek).Session.Login.WebUserInstance.Host as Pracownik
                     };
-                    if (!object.Equals(CoreTools.CulturePL, x.UICulture))
+                    if (!object.Equals(CoreTools.CulturePL, wuInfo.UICulture))
                     {
                         return wniosek.NazwaEn();
                     }
