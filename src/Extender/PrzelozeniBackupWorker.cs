@@ -44,18 +44,18 @@ namespace dorbenor.timetracking.Extender
             {
                 case RodzajStruktury.Klasyczna:
                     StrukturaOrganizacyjna glownaStruktura = KadryModule.GetInstance(this.Wniosek).Config.KadryNET.Ogólne.StrukturaPodległości;
-                    PodwladniKalkulatorEx wegKorzeniraKalk = new PodwladniKalkulatorEx(m_Context, glownaStruktura, this.Wniosek.Pracownik.ID);
+                    PodwladniKalkulatorEx kalkulatorGlowny = new PodwladniKalkulatorEx(m_Context, glownaStruktura, this.Wniosek.Pracownik.ID);
                     // The manager is added as returned, so a null or a repeat of the backup
                     // manager can end up in the list.
-                    przelozeni.Add(wegKorzeniraKalk.Kierownik);
+                    przelozeni.Add(kalkulatorGlowny.Kierownik);
 
                     // The backup structure is optional. When it is not set only the main
                     // structure's manager is offered.
                     StrukturaOrganizacyjna strukturaBackup = TimeTrackingConfig.GetTimeTrackingConfig(this.Wniosek.Pracownik.Session).StrukturaBackup;
                     if (strukturaBackup != null)
                     {
-                        PodwladniKalkulatorEx wegKorzeniraBackup = new PodwladniKalkulatorEx(m_Context, strukturaBackup, this.Wniosek.Pracownik.ID);
-                        przelozeni.Add(wegKorzeniraBackup.Kierownik);
+                        PodwladniKalkulatorEx kalkulatorBackup = new PodwladniKalkulatorEx(m_Context, strukturaBackup, this.Wniosek.Pracownik.ID);
+                        przelozeni.Add(kalkulatorBackup.Kierownik);
                     }
                     break;
                 case RodzajStruktury.Nowa:
@@ -84,14 +84,14 @@ namespace dorbenor.timetracking.Extender
             {
                 case RodzajStruktury.Klasyczna:
                     StrukturaOrganizacyjna glownaStruktura = KadryModule.GetInstance(this.Wniosek).Config.KadryNET.Ogólne.StrukturaPodległości;
-                    PodwladniKalkulatorEx wegKorzeniraKalk = new PodwladniKalkulatorEx(m_Context, glownaStruktura, this.Wniosek.Pracownik.ID);
-                    przelozeni.Add(wegKorzeniraKalk.Kierownik);
+                    PodwladniKalkulatorEx kalkulatorGlowny = new PodwladniKalkulatorEx(m_Context, glownaStruktura, this.Wniosek.Pracownik.ID);
+                    przelozeni.Add(kalkulatorGlowny.Kierownik);
 
                     StrukturaOrganizacyjna strukturaBackup = TimeTrackingConfig.GetTimeTrackingConfig(this.Wniosek.Pracownik.Session).StrukturaBackup;
                     if (strukturaBackup != null)
                     {
-                        PodwladniKalkulatorEx wegKorzeniraBackup = new PodwladniKalkulatorEx(m_Context, strukturaBackup, this.Wniosek.Pracownik.ID);
-                        przelozeni.Add(wegKorzeniraBackup.Kierownik);
+                        PodwladniKalkulatorEx kalkulatorBackup = new PodwladniKalkulatorEx(m_Context, strukturaBackup, this.Wniosek.Pracownik.ID);
+                        przelozeni.Add(kalkulatorBackup.Kierownik);
                     }
                     break;
                 case RodzajStruktury.Nowa:
