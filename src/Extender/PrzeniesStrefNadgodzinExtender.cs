@@ -50,11 +50,11 @@ namespace dorbenor.timetracking.Extender
                     var module = TimeTrackingModule.GetInstance(pracownik.Session);
            
                     // Only transfers of the type that moves overtime onto long zones are listed.
-                    RowCondition row = new FieldCondition.Equal("ZamianaStref.TypZamiany", TypZamiany.PrzeniosNadgodzinyNaDlugie);
+                    RowCondition condition = new FieldCondition.Equal("ZamianaStref.TypZamiany", TypZamiany.PrzeniosNadgodzinyNaDlugie);
                         
-                    row &= new FieldCondition.Equal("Pracownik", pracownik);
+                    condition &= new FieldCondition.Equal("Pracownik", pracownik);
 
-                    View<PozycjaPrzeniesStref> view = module.PozPrzeniesStref.WgStrefa[row].CreateView();
+                    View<PozycjaPrzeniesStref> view = module.PozPrzeniesStref.WgStrefa[condition].CreateView();
 
                     // FromTo.All means no filter. Any other period keeps only positions whose
                     // DataOkres lies inside it.
@@ -104,19 +104,18 @@ namespace dorbenor.timetracking.Extender
                     return Time.Zero;
                 }
                 
-                Time zero = Time.Zero;
                 // Positions are picked if their DataOkres contains the settlement period. The
                 // total is the sum of PrzeniesionyCzas and is zero when nothing matches.
-                RowCondition row = new FieldCondition.Contain("DataOkres", this.OkresRozliczeniowy);
+                RowCondition condition = new FieldCondition.Contain("DataOkres", this.OkresRozliczeniowy);
 
-                row &= new FieldCondition.Equal("Pracownik", this.PracHistoria.Pracownik);
+                condition &= new FieldCondition.Equal("Pracownik", this.PracHistoria.Pracownik);
 
-                row &= new FieldCondition.Equal("ZamianaStref.TypZamiany", TypZamiany.PrzeniosNadgodzinyNaDlugie);
+                condition &= new FieldCondition.Equal("ZamianaStref.TypZamiany", TypZamiany.PrzeniosNadgodzinyNaDlugie);
                 
 
-                 var pozycje = TimeTrackingModule.GetInstance(this.Session).PozPrzeniesStref.WgStrefa[row];
+                 var pozycje = TimeTrackingModule.GetInstance(this.Session).PozPrzeniesStref.WgStrefa[condition];
 
-                return pozycje.Aggregate(zero, (current, przeniesienia) => current + przeniesienia.PrzeniesionyCzas);
+                return pozycje.Aggregate(Time.Zero, (current, pozycja) => current + pozycja.PrzeniesionyCzas);
             }
         }
 
@@ -141,7 +140,7 @@ namespace dorbenor.timetracking.Extender
             /// <summary>
             /// Defaults to the current calendar month.
             /// </summary>
-            private FromTo _okres = (FromTo)Date.Today.ToYearMonth();
+            private FromTo _okres = Date.Today.ToYearMonth();
 
             public Params(Context context) : base(context)
             {
