@@ -38,13 +38,13 @@ namespace dorbenor.timetracking.Extender
 					Pracownik pracownik = (Pracownik)args.Context[typeof(Pracownik)];
 					TimeTrackingModule ttm = TimeTrackingModule.GetInstance(pracownik.Session);
 					// Rows match when the employee owns the zone or is named on the row itself.
-					Soneta.Business.RowCondition cond = new Soneta.Business.FieldCondition.Equal("Strefa.Pracownik",pracownik);
-					cond = cond | new Soneta.Business.FieldCondition.Equal("Pracownik", pracownik);
+					RowCondition cond = new FieldCondition.Equal("Strefa.Pracownik",pracownik);
+					cond = cond | new FieldCondition.Equal("Pracownik", pracownik);
 					var view = ttm.PozPrzeniesStref.WgStrefa[cond].CreateView();
 					// FromTo.All means no period filter. The Okres setter maps an empty period to
 					// All.
-					if (param.Okres != Soneta.Types.FromTo.All){
-						view.Condition &= Soneta.Business.RowCondition.ContainsIn("DataOkres", param.Okres);
+					if (param.Okres != FromTo.All){
+						view.Condition &= RowCondition.ContainsIn("DataOkres", param.Okres);
 					}
 					args.View = view;
 				};
@@ -80,8 +80,8 @@ namespace dorbenor.timetracking.Extender
 					return Time.Zero;
 				}
 				Time tPrzeniesione = Time.Zero;
-				Soneta.Business.RowCondition cond = new Soneta.Business.FieldCondition.Contain("DataOkres", OkresRozliczeniowy);
-				cond &= new Soneta.Business.FieldCondition.Equal("Pracownik",this.PracHistoria.Pracownik);
+				RowCondition cond = new FieldCondition.Contain("DataOkres", OkresRozliczeniowy);
+				cond &= new FieldCondition.Equal("Pracownik",this.PracHistoria.Pracownik);
 				foreach (PozycjaPrzeniesStref pozycja in TimeTrackingModule.GetInstance(this.Session).PozPrzeniesStref.WgStrefa[cond])
 				{
 					tPrzeniesione = tPrzeniesione + pozycja.PrzeniesionyCzas;
@@ -93,7 +93,7 @@ namespace dorbenor.timetracking.Extender
 		/// <summary>
 		/// Settlement period holding NaDzien, or Empty while the date is unset.
 		/// </summary>
-		public Soneta.Types.FromTo OkresRozliczeniowy
+		public FromTo OkresRozliczeniowy
 		{
 			get
 			{
@@ -101,8 +101,7 @@ namespace dorbenor.timetracking.Extender
 				{
 					return FromTo.Empty;
 				}
-				FromTo okres = OkresRozliczeniowyPracownika.WyliczOkresRozliczeniowy(this.PracHistoria.Pracownik, this._naDzien);
-				return okres;
+				return OkresRozliczeniowyPracownika.WyliczOkresRozliczeniowy(this.PracHistoria.Pracownik, this._naDzien);
 			}
 		}
 		#endregion
@@ -113,7 +112,7 @@ namespace dorbenor.timetracking.Extender
 			{
 				// Defaults to the current month, e.g. today in March gives the range from March 1
 				// to March 31.
-				this.okres = (FromTo)Soneta.Types.Date.Today.ToYearMonth();
+				this.okres = Date.Today.ToYearMonth();
 			}
 
 			FromTo okres;
