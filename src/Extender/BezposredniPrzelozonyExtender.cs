@@ -46,12 +46,12 @@ namespace dorbenor.timetracking.Extender
         {
             get
             {
-                RowCondition condition = new Soneta.Business.FieldCondition.Equal("Name", "TypKalendarza");
+                RowCondition condition = new FieldCondition.Equal("Name", "TypKalendarza");
                 FeatureDefinition featureDef = BusinessModule.GetInstance(Pracownik.Session).FeatureDefs.ByName[condition].FirstOrDefault();
 
                 string typKalendarza = "";
 
-                Soneta.Kadry.PracHistoria historia = Pracownik[Date.Today];
+                PracHistoria historia = Pracownik[Date.Today];
                 // The feature definition is found by name; without it only the three known systems
                 // map to text and any other gives an empty string.
                 if (featureDef == null)

@@ -44,7 +44,7 @@ namespace dorbenor.timetracking.Extender
         {
             get
             {
-                RowCondition condition = new Soneta.Business.FieldCondition.Equal("Name", "TypKalendarza");
+                RowCondition condition = new FieldCondition.Equal("Name", "TypKalendarza");
                 FeatureDefinition featureDef = BusinessModule.GetInstance(Pracownik.Session).FeatureDefs.ByName[condition].FirstOrDefault();
 
                 string typKalendarza = "";
