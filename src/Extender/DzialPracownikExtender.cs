@@ -60,14 +60,7 @@ namespace dorbenor.timetracking.Extender
                 }
                 set
                 {
-                    if (value == null)
-                    {
-                        dzial = null;
-                    }
-                    else
-                    {
-                        dzial = value;
-                    }
+                    dzial = value;
                     this.OnChanged(EventArgs.Empty);
                 }
             }
