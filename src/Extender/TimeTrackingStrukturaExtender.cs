@@ -19,13 +19,13 @@ namespace dorbenor.timetracking.Extender
                 // the page can write a default config row.
                 using (var t = Session.Logout(true))
                 {
-                    var cfg = dorbenor.timetracking.Model.TimeTrackingModule.GetInstance(Session).TimeTracConfig.Cast<dorbenor.timetracking.Model.TimeTrackingConfig>().FirstOrDefault();
+                    var cfg = TimeTrackingModule.GetInstance(Session).TimeTracConfig.Cast<TimeTrackingConfig>().FirstOrDefault();
 
                     // jeżeli nie zapisana struktura to zapisujemy domyślną
                     if (cfg == null)
                     {
-                        cfg = new dorbenor.timetracking.Model.TimeTrackingConfig();
-                        dorbenor.timetracking.Model.TimeTrackingModule.GetInstance(Session).TimeTracConfig.AddRow(cfg);
+                        cfg = new TimeTrackingConfig();
+                        TimeTrackingModule.GetInstance(Session).TimeTracConfig.AddRow(cfg);
                     }
 
                     t.Commit();
@@ -66,8 +66,7 @@ namespace dorbenor.timetracking.Extender
             var vi = new ViewInfo();
             vi.CreateView += (sender, args) =>
             {
-                var view = TimeTrackingModule.GetInstance(this.Session).PoziomStruktury.CreateView();
-                args.View = view;
+                args.View = TimeTrackingModule.GetInstance(this.Session).PoziomStruktury.CreateView();
             };
             return vi;
         }
