@@ -16,8 +16,7 @@ namespace dorbenor.timetracking.Extender
         {
             get
             {
-                var nowyWakat = TimeTrackingModule.GetInstance(Context).NoweWakaty.WgWFWorkflow[Workflow];
-                return nowyWakat;
+                return TimeTrackingModule.GetInstance(Context).NoweWakaty.WgWFWorkflow[Workflow];
             }
         }
     }

@@ -16,8 +16,7 @@ namespace dorbenor.timetracking.Extender
         {
             get
             {
-                var obiegowka = TimeTrackingModule.GetInstance(Context).Obiegowki.WgWFWorkflow[Workflow];
-                return obiegowka;
+                return TimeTrackingModule.GetInstance(Context).Obiegowki.WgWFWorkflow[Workflow];
             }
         }
     }

@@ -21,8 +21,7 @@ namespace dorbenor.timetracking.Extender
             get
             {
                 TimeTrackingModule timeTrackingModule = TimeTrackingModule.GetInstance(Context);
-                var odbiorNadgodzin = timeTrackingModule.OdbNadgodzin.WgWFWorkflow[Workflow];
-                return odbiorNadgodzin;
+                return timeTrackingModule.OdbNadgodzin.WgWFWorkflow[Workflow];
             }
         }
 
@@ -33,8 +32,7 @@ namespace dorbenor.timetracking.Extender
         {
             get
             {
-                var odbiorNadgodzin = TimeTrackingModule.GetInstance(Context).OdbNadgodzin.WgAnulowanieWFWorkflow[Workflow].FirstOrDefault();
-                return odbiorNadgodzin;
+                return TimeTrackingModule.GetInstance(Context).OdbNadgodzin.WgAnulowanieWFWorkflow[Workflow].FirstOrDefault();
             }
 
             set

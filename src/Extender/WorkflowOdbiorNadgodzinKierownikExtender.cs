@@ -18,8 +18,7 @@ namespace dorbenor.timetracking.Extender
             get
             {
                 TimeTrackingModule timeTrackingModule = TimeTrackingModule.GetInstance(Context);
-                var odbiorNadgodzin = timeTrackingModule.OdbNadgodzinKier.WgWFWorkflow[Workflow];
-                return odbiorNadgodzin;
+                return timeTrackingModule.OdbNadgodzinKier.WgWFWorkflow[Workflow];
             }
         }
     }

@@ -102,8 +102,7 @@ namespace dorbenor.timetracking.Extender
                 return new View(timeT.OdpWejPrywatne.WgWFWorkflow, l);
             }
 
-            var view = TimeTrackingModule.GetInstance(Workflow.Session).OdpWejPrywatne.WgPracownik[pracL][c].CreateView();
-            return view;
+            return TimeTrackingModule.GetInstance(Workflow.Session).OdpWejPrywatne.WgPracownik[pracL][c].CreateView();
         }
 
         /// <summary>
