@@ -41,13 +41,13 @@ namespace dorbenor.timetracking.Extender
       TimeTrackingModule ttModule = TimeTrackingModule.GetInstance(this.Session);
       // Two lookups for the same employee and plan date: one by day and one through the Saturday
       // index.
-      var kadryt = ttModule.DzienWolnySwSob.WgPracownikDzien[this.Pracownik, this.DzienPlanu.Data];
-      var kadryts = ttModule.DzienWolnySwSob.WgPracownikDzienSob[this.Pracownik, this.DzienPlanu.Data];
+      var wnioskiDzien = ttModule.DzienWolnySwSob.WgPracownikDzien[this.Pracownik, this.DzienPlanu.Data];
+      var wnioskiSobota = ttModule.DzienWolnySwSob.WgPracownikDzienSob[this.Pracownik, this.DzienPlanu.Data];
       List<DzienWolnySwSobota> wnioskiKadry = new List<DzienWolnySwSobota>();
       // Results of the day lookup come first, then the Saturday lookup. A request found by both
       // lookups appears twice, because no duplicates are removed.
-      wnioskiKadry.AddRange(kadryt.Select(x => x));
-      wnioskiKadry.AddRange(kadryts.Select(x => x));
+      wnioskiKadry.AddRange(wnioskiDzien);
+      wnioskiKadry.AddRange(wnioskiSobota);
 
       // Returns a plain list rather than a View, and it is empty when neither lookup finds
       // anything.
