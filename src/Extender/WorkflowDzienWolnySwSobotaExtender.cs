@@ -85,27 +85,27 @@ namespace dorbenor.timetracking.Extender
     {
       // The first day of the previous month; for example, on 15 March the list starts at 1
       // February.
-      var minDate2 = Soneta.Types.Date.Today.AddMonths(-1).FirstDayMonth();
+      var minDate = Soneta.Types.Date.Today.AddMonths(-1).FirstDayMonth();
       Pracownik zalogowany = KierownikHelper.PracownikZalogowany(this.Workflow.Session);
 
-      // Only requests dated from minDate2 onward. The listed statuses are excluded, so every
+      // Only requests dated from minDate onward. The listed statuses are excluded, so every
       // status not named here stays in the list.
-      RowCondition test = new FieldCondition.GreaterEqual(nameof(DzienWolnySwSobota.Dzien), minDate2);
-      test &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.Anulowana);
-      test &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.Odrzucony);
-      test &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.PowrotOczekujeNaAkceptacje);
-      test &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.Oczekuje);
-      test &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.AnulowanieZatwierdzony);
-      test &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.AnulowanieAnulowana);
-      test &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.AnulowanieOczekujeNaAkceptacje);
-      test &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.Oczekujacy);
-      test &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.PowrotZatwierdzony);
+      RowCondition warunek = new FieldCondition.GreaterEqual(nameof(DzienWolnySwSobota.Dzien), minDate);
+      warunek &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.Anulowana);
+      warunek &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.Odrzucony);
+      warunek &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.PowrotOczekujeNaAkceptacje);
+      warunek &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.Oczekuje);
+      warunek &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.AnulowanieZatwierdzony);
+      warunek &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.AnulowanieAnulowana);
+      warunek &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.AnulowanieOczekujeNaAkceptacje);
+      warunek &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.Oczekujacy);
+      warunek &= new FieldCondition.NotEqual(nameof(DzienWolnySwSobota.StatusWniosku), StatusWniosku.PowrotZatwierdzony);
       // Also leaves out requests whose workflow definition symbol is RW.
-      test &= new FieldCondition.NotEqual("WFWorkflow.WorkflowDefinition.Symbol", "RW");
+      warunek &= new FieldCondition.NotEqual("WFWorkflow.WorkflowDefinition.Symbol", "RW");
       
       if (zalogowany != null)
       {
-        return TimeTrackingModule.GetInstance(this.Workflow.Session).DzienWolnySwSob.WgPracownik[zalogowany][test].CreateView();
+        return TimeTrackingModule.GetInstance(this.Workflow.Session).DzienWolnySwSob.WgPracownik[zalogowany][warunek].CreateView();
       }
       // Without a logged-in employee, an empty view over the WFWorkflow index is returned.
       return new View(TimeTrackingModule.GetInstance(this.Context).DzienWolnySwSob.WgWFWorkflow, new System.Collections.Generic.List<DzienWolnySwSobota>());
