@@ -23,30 +23,30 @@ namespace dorbenor.timetracking.Extender
             get
             {
                 var timeTrackingModule = TimeTrackingModule.GetInstance(Context);
-                var o = timeTrackingModule.ZatrudnieniaWewn.WgWFWorkflow[this.Workflow];
+                var zatrudnienieWewn = timeTrackingModule.ZatrudnieniaWewn.WgWFWorkflow[this.Workflow];
             
-                if (!this.Context.Session.Login.IsWebUser || o == null)
+                if (!this.Context.Session.Login.IsWebUser || zatrudnienieWewn == null)
                 {
-                    return o;
+                    return zatrudnienieWewn;
                 }
 
-                ZatrudnienieWewn w;
+                ZatrudnienieWewn wKontekscie;
 
                 if (this.Context == null)
                 {
-                    this.Context = Soneta.Business.Context.Empty.Clone(o.Session);
+                    this.Context = Soneta.Business.Context.Empty.Clone(zatrudnienieWewn.Session);
                 }
 
                 // Only an empty slot is filled, so a record already in the context is never
                 // replaced.
-                this.Context.Get<ZatrudnienieWewn>(out w);
+                this.Context.Get<ZatrudnienieWewn>(out wKontekscie);
 
-                if (w == null)
+                if (wKontekscie == null)
                 {
-                    this.Context.Set(o);
+                    this.Context.Set(zatrudnienieWewn);
                 }
 
-                return o;
+                return zatrudnienieWewn;
             }
         }
 

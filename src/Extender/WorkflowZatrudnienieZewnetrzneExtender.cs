@@ -22,29 +22,29 @@ namespace dorbenor.timetracking.Extender
             get
             {
                 var timeTrackingModule = TimeTrackingModule.GetInstance(Context);
-                var o = timeTrackingModule.ZatrudnieniaZewn.WgWFWorkflow[this.Workflow];
+                var zatrudnienieZewn = timeTrackingModule.ZatrudnieniaZewn.WgWFWorkflow[this.Workflow];
 
-                if (!this.Context.Session.Login.IsWebUser || o == null)
+                if (!this.Context.Session.Login.IsWebUser || zatrudnienieZewn == null)
                 {
-                    return o;
+                    return zatrudnienieZewn;
                 }
 
-                ZatrudnienieZewn w;
+                ZatrudnienieZewn wKontekscie;
 
                 if (this.Context == null)
                 {
-                    this.Context = Soneta.Business.Context.Empty.Clone(o.Session);
+                    this.Context = Soneta.Business.Context.Empty.Clone(zatrudnienieZewn.Session);
                 }
 
                 // Only an empty slot is filled, so a record already in the context is kept.
-                this.Context.Get<ZatrudnienieZewn>(out w);
+                this.Context.Get<ZatrudnienieZewn>(out wKontekscie);
 
-                if (w == null)
+                if (wKontekscie == null)
                 {
-                    this.Context.Set(o);
+                    this.Context.Set(zatrudnienieZewn);
                 }
 
-                return o;
+                return zatrudnienieZewn;
             }
         }
 

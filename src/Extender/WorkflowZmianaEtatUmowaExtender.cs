@@ -22,30 +22,30 @@ namespace dorbenor.timetracking.Extender
             get
             {
                 var timeTrackingModule = TimeTrackingModule.GetInstance(Context);
-                var o = timeTrackingModule.ZmianyEtatUmowa.WgWFWorkflow[this.Workflow];
+                var zmianaEtatUmowa = timeTrackingModule.ZmianyEtatUmowa.WgWFWorkflow[this.Workflow];
 
-                if (!this.Context.Session.Login.IsWebUser || o == null)
+                if (!this.Context.Session.Login.IsWebUser || zmianaEtatUmowa == null)
                 {
-                    return o;
+                    return zmianaEtatUmowa;
                 }
 
-                ZmianaEtatUmowa w;
+                ZmianaEtatUmowa wKontekscie;
 
                 if (this.Context == null)
                 {
-                    this.Context = Soneta.Business.Context.Empty.Clone(o.Session);
+                    this.Context = Soneta.Business.Context.Empty.Clone(zmianaEtatUmowa.Session);
                 }
 
                 // The context entry is set only when empty, so a record already placed there is
                 // kept.
-                this.Context.Get<ZmianaEtatUmowa>(out w);
+                this.Context.Get<ZmianaEtatUmowa>(out wKontekscie);
 
-                if (w == null)
+                if (wKontekscie == null)
                 {
-                    this.Context.Set(o);
+                    this.Context.Set(zmianaEtatUmowa);
                 }
 
-                return o;
+                return zmianaEtatUmowa;
             }
         }
 

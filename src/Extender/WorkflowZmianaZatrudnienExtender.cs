@@ -22,29 +22,29 @@ namespace dorbenor.timetracking.Extender
             get
             {
                 var timeTrackingModule = TimeTrackingModule.GetInstance(Context);
-                var o = timeTrackingModule.ZmianyZatrudnien.WgWFWorkflow[this.Workflow];
+                var zmianaZatrudnien = timeTrackingModule.ZmianyZatrudnien.WgWFWorkflow[this.Workflow];
                 
-                if (!this.Context.Session.Login.IsWebUser || o == null)
+                if (!this.Context.Session.Login.IsWebUser || zmianaZatrudnien == null)
                 {
-                    return o;
+                    return zmianaZatrudnien;
                 }
 
-                ZmianaZatrudnien w;
+                ZmianaZatrudnien wKontekscie;
 
                 if (this.Context == null)
                 {
-                    this.Context = Soneta.Business.Context.Empty.Clone(o.Session);
+                    this.Context = Soneta.Business.Context.Empty.Clone(zmianaZatrudnien.Session);
                 }
 
                 // Only an empty slot is filled, so an existing context record takes precedence.
-                this.Context.Get<ZmianaZatrudnien>(out w);
+                this.Context.Get<ZmianaZatrudnien>(out wKontekscie);
 
-                if (w == null)
+                if (wKontekscie == null)
                 {
-                    this.Context.Set(o);
+                    this.Context.Set(zmianaZatrudnien);
                 }
 
-                return o;
+                return zmianaZatrudnien;
             }
         }
     }
