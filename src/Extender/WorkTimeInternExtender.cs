@@ -28,8 +28,8 @@ namespace dorbenor.timetracking.Extender
             // at that moment, not when View() is called.
             vi.CreateView += (_, args) =>
             {
-                TimeTrackingModule c = TimeTrackingModule.GetInstance(Session);
-                args.View = c.WorkTimeInterns.WgPracownik[PracHistoria.Pracownik].CreateView();
+                TimeTrackingModule ttModule = TimeTrackingModule.GetInstance(Session);
+                args.View = ttModule.WorkTimeInterns.WgPracownik[PracHistoria.Pracownik].CreateView();
             };
 
             return vi;

@@ -78,8 +78,8 @@ namespace dorbenor.timetracking.Extender
             // it starts on 1 February.
             Date minDate = Date.Today.AddMonths(-1).FirstDayMonth();
 
-            Pracownik pracL = KierownikHelper.PracownikZalogowany(Workflow.Session);
-            TimeTrackingModule timeT = TimeTrackingModule.GetInstance(Context);
+            Pracownik pracownik = KierownikHelper.PracownikZalogowany(Workflow.Session);
+            TimeTrackingModule module = TimeTrackingModule.GetInstance(Context);
             // Only requests in a status not excluded below stay on the list, and only those not
             // raised by workflow definitions with the symbols RW or IW.
             RowCondition c = new FieldCondition.GreaterEqual("Dzien", minDate);
@@ -96,13 +96,13 @@ namespace dorbenor.timetracking.Extender
 
             // With no employee behind the current login, an empty view over the same key is
             // returned, so the form still gets a view rather than null.
-            if (pracL == null)
+            if (pracownik == null)
             {
-                List<OdpracowanieWyjsciaPrywatnego> l = new List<OdpracowanieWyjsciaPrywatnego>();
-                return new View(timeT.OdpWejPrywatne.WgWFWorkflow, l);
+                List<OdpracowanieWyjsciaPrywatnego> emptyList = new List<OdpracowanieWyjsciaPrywatnego>();
+                return new View(module.OdpWejPrywatne.WgWFWorkflow, emptyList);
             }
 
-            return TimeTrackingModule.GetInstance(Workflow.Session).OdpWejPrywatne.WgPracownik[pracL][c].CreateView();
+            return TimeTrackingModule.GetInstance(Workflow.Session).OdpWejPrywatne.WgPracownik[pracownik][c].CreateView();
         }
 
         /// <summary>

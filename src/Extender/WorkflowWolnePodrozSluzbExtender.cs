@@ -80,7 +80,7 @@ namespace dorbenor.timetracking.Extender
             // months back.
             Date pierwszyDzienPoprzedniegoMiesiaca = Date.Today.AddMonths(-1).FirstDayMonth();
             var pracownikZalogowany = KierownikHelper.PracownikZalogowany(Workflow.Session);
-            TimeTrackingModule c = TimeTrackingModule.GetInstance(Context);
+            TimeTrackingModule module = TimeTrackingModule.GetInstance(Context);
 
             // Records from workflows with symbol RW or IW are never offered.
             var condition = new GreaterEqual("Dzien", pierwszyDzienPoprzedniegoMiesiaca)
@@ -105,8 +105,8 @@ namespace dorbenor.timetracking.Extender
             }
             else
             {
-                var tmp = new List<WolnePodrozSluzb>();
-                return new View(c.WolnePodrSluzb.WgWFWorkflow, tmp);
+                var emptyList = new List<WolnePodrozSluzb>();
+                return new View(module.WolnePodrSluzb.WgWFWorkflow, emptyList);
             }
         }
 
@@ -217,7 +217,7 @@ namespace dorbenor.timetracking.Extender
         {
             Date pierwszyDzienPoprzedniegoMiesiaca = Date.Today.AddMonths(-1).FirstDayMonth();
             var pracownikZalogowany = KierownikHelper.PracownikZalogowany(Workflow.Session);
-            TimeTrackingModule c = TimeTrackingModule.GetInstance(Context);
+            TimeTrackingModule module = TimeTrackingModule.GetInstance(Context);
 
             var condition = new GreaterEqual("Dzien", pierwszyDzienPoprzedniegoMiesiaca)
                     & new NotEqual("StatusWniosku", StatusWniosku.Usunięty)
@@ -240,8 +240,8 @@ namespace dorbenor.timetracking.Extender
             }
             else
             {
-                var tmp = new List<WolnePodrozSluzb>();
-                return new View(c.WolnePodrSluzb.WgWFWorkflow, tmp);
+                var emptyList = new List<WolnePodrozSluzb>();
+                return new View(module.WolnePodrSluzb.WgWFWorkflow, emptyList);
             }
         }
 

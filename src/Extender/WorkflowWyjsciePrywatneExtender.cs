@@ -66,7 +66,7 @@ namespace dorbenor.timetracking.Extender
         {
             Date pierwszyDzienPoprzedniegoMiesiaca = Date.Today.AddMonths(-1).FirstDayMonth();
             var pracownikZalogowany = KierownikHelper.PracownikZalogowany(Workflow.Session);
-            TimeTrackingModule c = TimeTrackingModule.GetInstance(Context);
+            TimeTrackingModule module = TimeTrackingModule.GetInstance(Context);
 
             var condition = new GreaterEqual("Dzien", pierwszyDzienPoprzedniegoMiesiaca)
                     & new NotEqual("StatusWniosku", StatusWniosku.Usunięty)
@@ -86,8 +86,8 @@ namespace dorbenor.timetracking.Extender
             }
             else
             {
-                var tmp = new List<WyjsciePrywatne>();
-                return new View(c.WyjPrywatne.WgWFWorkflow, tmp);
+                var emptyList = new List<WyjsciePrywatne>();
+                return new View(module.WyjPrywatne.WgWFWorkflow, emptyList);
             }
         }
 
