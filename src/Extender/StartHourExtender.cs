@@ -22,8 +22,8 @@ namespace dorbenor.timetracking.Extender
             // The view is built only when the list asks for it, using the current context.
             viewInfo.CreateView += (_, args) =>
             {
-                TimeTrackingModule modulIstawienia = TimeTrackingModule.GetInstance(Session);
-                args.View = modulIstawienia.StartHours.WgPracownik[PracHistoria.Pracownik].CreateView();
+                TimeTrackingModule ttModule = TimeTrackingModule.GetInstance(Session);
+                args.View = ttModule.StartHours.WgPracownik[PracHistoria.Pracownik].CreateView();
             };
             return viewInfo;
         }

@@ -22,8 +22,8 @@ namespace dorbenor.timetracking.Extender
             // The view is built only when the list asks for it.
             viewInfo.CreateView += (_, args) =>
             {
-                TimeTrackingModule modulIstawienia = TimeTrackingModule.GetInstance(Session);
-                args.View = modulIstawienia.StartHouTakeOver.WgPracownik[PracHistoria.Pracownik].CreateView();
+                TimeTrackingModule ttModule = TimeTrackingModule.GetInstance(Session);
+                args.View = ttModule.StartHouTakeOver.WgPracownik[PracHistoria.Pracownik].CreateView();
             };
             return viewInfo;
         }
