@@ -122,7 +122,7 @@ namespace dorbenor.timetracking.Extender
                 }
                 // The match is an exact comparison of the definition name, so renaming that
                 // definition hides the field.
-                return ((WniosekUrlopowy)RejestracjaNieobecnosci.WnisekNieobecnosc).Definicja.Nazwa == "Urlop opiekuńczy niepł. (art 173.1 kp)";
+                return RejestracjaNieobecnosci.WnisekNieobecnosc.Definicja.Nazwa == "Urlop opiekuńczy niepł. (art 173.1 kp)";
             }
         }
 
