@@ -55,8 +55,8 @@ public class WorkflowRejestracjaNadgodzinExtender
                 // Detaching returns the earlier registration to Zaakceptowany, so changing the
                 // selection leaves it as accepted.
                 RejestracjaNadgodzinRow.StatusWniosku = StatusWniosku.Zaakceptowany;
-                foreach (var verifierNieobecnosci in RejestracjaNadgodzinRow.Session.Verifiers.ToArray())
-                    RejestracjaNadgodzinRow.Session.Verifiers.Remove(verifierNieobecnosci);
+                foreach (var verifier in RejestracjaNadgodzinRow.Session.Verifiers.ToArray())
+                    RejestracjaNadgodzinRow.Session.Verifiers.Remove(verifier);
             }
 
             // Assigning null only detaches the current link.
