@@ -102,12 +102,12 @@ namespace dorbenor.timetracking.Extender
             var query = TimeTrackingModule.GetInstance(Context).OdbNadgodzin.WgPracownik[pracownik][rc];
             // The index already filters by employee; this check keeps only exact matches.
             var list = query.Where(x => x.Pracownik == pracownik).ToList();
-            var celemia = new Soneta.Business.LookupInfo.EnumerableItem("OdbiorNadgodzin", list, "Numer.NumerPelny")
+            var item = new Soneta.Business.LookupInfo.EnumerableItem("OdbiorNadgodzin", list, "Numer.NumerPelny")
             {
                 ComboBox = false
             };
 
-            return new Soneta.Business.LookupInfo(celemia);
+            return new Soneta.Business.LookupInfo(item);
         }
 
         /// <summary>
