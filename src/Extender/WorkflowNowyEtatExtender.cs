@@ -18,7 +18,7 @@ namespace dorbenor.timetracking.Extender
             {
                 var nowyEtat = TimeTrackingModule.GetInstance(Context).NoweEtaty.WgWFWorkflow[Workflow];
                 // Outside the web client the record is returned without touching the context.
-                if (Context.Session.Login.IsWebUser == false)
+                if (!Context.Session.Login.IsWebUser)
                     return nowyEtat;
 
                 if (nowyEtat == null)
