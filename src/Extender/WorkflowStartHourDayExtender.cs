@@ -59,7 +59,7 @@ namespace dorbenor.timetracking.Extender
                 // request already covers the day.
                 if(dayStartHourBD != null)
                 {
-                    if (dayStartHourBD.State != Soneta.Business.RowState.Deleted)
+                    if (dayStartHourBD.State != RowState.Deleted)
                     {
                         throw new Exception(UI.Strings.Ver_WniosekWdniuRejCzasuPracy);
                     }
