@@ -129,63 +129,63 @@ namespace dorbenor.timetracking.General
             // entry here, keyed on the right period field.
             return new Dictionary<Type, Func<View>>
             {
-                {typeof (DeklaracjaKarmienie), ()=>((TimeTrackingModule.DeklaracjaKarmienieTable)module.DeklKarmienia)
+                {typeof (DeklaracjaKarmienie), ()=>module.DeklKarmienia
                     .WgPracownik[condPracownik].CreateView()},
-                {typeof (DzienWolnySwKierownik), ()=>((TimeTrackingModule.DzienWolnySwKierownikTable)module.DzienWolnySwKier)
+                {typeof (DzienWolnySwKierownik), ()=>module.DzienWolnySwKier
                     .WgPracownik[condDzien].CreateView()},
-                {typeof (DzienWolnySwSobota), ()=>((TimeTrackingModule.DzienWolnySwSobotaTable)module.DzienWolnySwSob)
+                {typeof (DzienWolnySwSobota), ()=>module.DzienWolnySwSob
                     .WgPracownik[condDzien].CreateView()},
-                {typeof (KarmienieManual), ()=>((TimeTrackingModule.KarmienieManualTable)module.KarmieniaManual)
+                {typeof (KarmienieManual), ()=>module.KarmieniaManual
                     .WgPracownik[condData].CreateView()},
-                {typeof (RejestracjaNieobecnosci), ()=>((TimeTrackingModule.RejestracjaNieobecnosciTable)module.RejNieob)
+                {typeof (RejestracjaNieobecnosci), ()=>module.RejNieob
                  .WgPracownik[condData].CreateView()},
-                {typeof (OdbiorNadgodzin), ()=>((TimeTrackingModule.OdbiorNadgodzinTable)module.OdbNadgodzin)
+                {typeof (OdbiorNadgodzin), ()=>module.OdbNadgodzin
                    .WgPracownik[condDzien].CreateView()},
-                {typeof (OdbiorNadgodzinKierownik), ()=>((TimeTrackingModule.OdbiorNadgodzinKierownikTable)module.OdbNadgodzinKier)
+                {typeof (OdbiorNadgodzinKierownik), ()=>module.OdbNadgodzinKier
                    .WgPracownik[condDzien].CreateView()},
-                { typeof (OdpracowanieWyjsciaPrywatnego), ()=>((TimeTrackingModule.OdpracowanieWyjsciaPrywatnegoTable)module.OdpWejPrywatne)
+                { typeof (OdpracowanieWyjsciaPrywatnego), ()=>module.OdpWejPrywatne
                    .WgPracownik[condDzien].CreateView()},
-                {typeof (PracaZdalna), ()=>((TimeTrackingModule.PracaZdalnaTable)module.PraZdalna)
+                {typeof (PracaZdalna), ()=>module.PraZdalna
                    .WgPracownik[condDzien].CreateView()},
-                {typeof (PodrozeSluzbowe), ()=>((TimeTrackingModule.PodrozeSluzboweTable)module.PodrSluzbowe)
+                {typeof (PodrozeSluzbowe), ()=>module.PodrSluzbowe
                    .WgPracownik[condDzien].CreateView()},
-                {typeof (WolnePodrozSluzb), ()=>((TimeTrackingModule.WolnePodrozSluzbTable)module.WolnePodrSluzb)
+                {typeof (WolnePodrozSluzb), ()=>module.WolnePodrSluzb
                     .WgPracownik[condPracownik].CreateView()},
-                {typeof (PrzeniesienieNadg), ()=>((TimeTrackingModule.PrzeniesienieNadgTable)module.PrzeniesNadg)
+                {typeof (PrzeniesienieNadg), ()=>module.PrzeniesNadg
                     .WgPracownik[condDzien].CreateView()},
-                {typeof (PublikacjaGrafiku), ()=>((TimeTrackingModule.PublikacjaGrafikuTable)module.PubGrafiku)
+                {typeof (PublikacjaGrafiku), ()=>module.PubGrafiku
                   .WgKierownik[condDataKierownik].CreateView()},
-                {typeof (ZmodfikowanyGrafik), ()=>((TimeTrackingModule.ZmodfikowanyGrafikTable)module.ZmodGrafiku)
+                {typeof (ZmodfikowanyGrafik), ()=>module.ZmodGrafiku
                   .WgKierownik[condDataKierownik].CreateView()},
-                {typeof (RejestracjaNadgodzin), ()=>((TimeTrackingModule.RejestracjaNadgodzinTable)module.RejNadgodzin)
+                {typeof (RejestracjaNadgodzin), ()=>module.RejNadgodzin
                  .WgPracownik[condDzien].CreateView()},
-                 {typeof (StartHour), ()=>((TimeTrackingModule.StartHourTable)module.StartHours)
+                 {typeof (StartHour), ()=>module.StartHours
                  .WgPracownik[condOkresDzien].CreateView()},
-                {typeof (StartHourTakeOver), ()=>((TimeTrackingModule.StartHourTakeOverTable)module.StartHouTakeOver)
+                {typeof (StartHourTakeOver), ()=>module.StartHouTakeOver
                  .WgPracownik[condSHOkresDzien].CreateView()},
-                {typeof (WorkTimeIntern), ()=>((TimeTrackingModule.WorkTimeInternTable)module.WorkTimeInterns)
+                {typeof (WorkTimeIntern), ()=>module.WorkTimeInterns
                  .WgPracownik[condDzien].CreateView()},
-                {typeof (WyjsciePrywatne), ()=>((TimeTrackingModule.WyjsciePrywatneTable)module.WyjPrywatne)
+                {typeof (WyjsciePrywatne), ()=>module.WyjPrywatne
                  .WgPracownik[condDzien].CreateView()},
-                {typeof (Wakat), ()=>((TimeTrackingModule.WakatTable)module.Wakaty)
+                {typeof (Wakat), ()=>module.Wakaty
                  .WgWnioskujacy[PracownikPodstawowy].CreateView()},
-                {typeof (NowyWakat), ()=>((TimeTrackingModule.NowyWakatTable)module.NoweWakaty)
+                {typeof (NowyWakat), ()=>module.NoweWakaty
                  .WgWnioskujacy[PracownikPodstawowy].CreateView()},
-                {typeof (NowyEtat), ()=>((TimeTrackingModule.NowyEtatTable)module.NoweEtaty)
+                {typeof (NowyEtat), ()=>module.NoweEtaty
                  .WgWnioskujacy[PracownikPodstawowy].CreateView()},
-                 {typeof (ZmianaEtatUmowa), ()=>((TimeTrackingModule.ZmianaEtatUmowaTable)module.ZmianyEtatUmowa)
+                 {typeof (ZmianaEtatUmowa), ()=>module.ZmianyEtatUmowa
                  .WgWnioskujacy[PracownikPodstawowy].CreateView()},
-                {typeof (Obiegowka), ()=>((TimeTrackingModule.ObiegowkaTable)module.Obiegowki)
+                {typeof (Obiegowka), ()=>module.Obiegowki
                  .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (ZmianaWakatu), ()=>((TimeTrackingModule.ZmianaWakatuTable)module.ZmianaWakatow)
+                {typeof (ZmianaWakatu), ()=>module.ZmianaWakatow
                  .WgWnioskujacy[PracownikPodstawowy].CreateView()},
-                {typeof (WakatBudzet), ()=>((TimeTrackingModule.WakatBudzetTable)module.WakatyBudzet)
+                {typeof (WakatBudzet), ()=>module.WakatyBudzet
                  .WgPrzelozony[PracownikPodstawowy].CreateView()},
-                {typeof (ZatrudnienieZewn), ()=>((TimeTrackingModule.ZatrudnienieZewnTable)module.ZatrudnieniaZewn)
+                {typeof (ZatrudnienieZewn), ()=>module.ZatrudnieniaZewn
                  .WgKierownik[PracownikPodstawowy].CreateView()},
-                {typeof (ZatrudnienieWewn), ()=>((TimeTrackingModule.ZatrudnienieWewnTable)module.ZatrudnieniaWewn)
+                {typeof (ZatrudnienieWewn), ()=>module.ZatrudnieniaWewn
                  .WgKierownik[PracownikPodstawowy].CreateView()},
-                {typeof (ZmianaZatrudnien), ()=>((TimeTrackingModule.ZmianaZatrudnienTable)module.ZmianyZatrudnien)
+                {typeof (ZmianaZatrudnien), ()=>module.ZmianyZatrudnien
                    .WgKierownikWybrany[PracownikPodstawowy].CreateView()},
             }[typeof(T)]();
         }

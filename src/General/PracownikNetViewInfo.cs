@@ -28,43 +28,43 @@ namespace dorbenor.timetracking.General
             // WgPracownikDefinicja rather than WgPracownik.
             return new Dictionary<Type, Func<View>>
             {
-                {typeof (DeklaracjaKarmienie), ()=>((TimeTrackingModule.DeklaracjaKarmienieTable)module.DeklKarmienia)
+                {typeof (DeklaracjaKarmienie), ()=>module.DeklKarmienia
                     .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (DzienWolnySwKierownik), ()=>((TimeTrackingModule.DzienWolnySwKierownikTable)module.DzienWolnySwKier)
+                {typeof (DzienWolnySwKierownik), ()=>module.DzienWolnySwKier
                     .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (DzienWolnySwSobota), ()=>((TimeTrackingModule.DzienWolnySwSobotaTable)module.DzienWolnySwSob)
+                {typeof (DzienWolnySwSobota), ()=>module.DzienWolnySwSob
                     .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (KarmienieManual), ()=>((TimeTrackingModule.KarmienieManualTable)module.KarmieniaManual)
+                {typeof (KarmienieManual), ()=>module.KarmieniaManual
                     .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (RejestracjaNieobecnosci), ()=>((TimeTrackingModule.RejestracjaNieobecnosciTable)module.RejNieob)
+                {typeof (RejestracjaNieobecnosci), ()=>module.RejNieob
                     .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (OdbiorNadgodzin), ()=>((TimeTrackingModule.OdbiorNadgodzinTable)module.OdbNadgodzin)
+                {typeof (OdbiorNadgodzin), ()=>module.OdbNadgodzin
                    .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (OdbiorNadgodzinKierownik), ()=>((TimeTrackingModule.OdbiorNadgodzinKierownikTable)module.OdbNadgodzinKier)
+                {typeof (OdbiorNadgodzinKierownik), ()=>module.OdbNadgodzinKier
                    .WgPracownik[PracownikPodstawowy].CreateView()},
-                { typeof (OdpracowanieWyjsciaPrywatnego), ()=>((TimeTrackingModule.OdpracowanieWyjsciaPrywatnegoTable)module.OdpWejPrywatne)
+                { typeof (OdpracowanieWyjsciaPrywatnego), ()=>module.OdpWejPrywatne
                    .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (PracaZdalna), ()=>((TimeTrackingModule.PracaZdalnaTable)module.PraZdalna)
+                {typeof (PracaZdalna), ()=>module.PraZdalna
                    .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (PodrozeSluzbowe), ()=>((TimeTrackingModule.PodrozeSluzboweTable)module.PodrSluzbowe)
+                {typeof (PodrozeSluzbowe), ()=>module.PodrSluzbowe
                    .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (WolnePodrozSluzb), ()=>((TimeTrackingModule.WolnePodrozSluzbTable)module.WolnePodrSluzb)
+                {typeof (WolnePodrozSluzb), ()=>module.WolnePodrSluzb
                     .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (PrzeniesienieNadg), ()=>((TimeTrackingModule.PrzeniesienieNadgTable)module.PrzeniesNadg)
+                {typeof (PrzeniesienieNadg), ()=>module.PrzeniesNadg
                     .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (PublikacjaGrafiku), ()=>((TimeTrackingModule.PublikacjaGrafikuTable)module.PubGrafiku)
+                {typeof (PublikacjaGrafiku), ()=>module.PubGrafiku
                    .WgKierownik[PracownikPodstawowy].CreateView()},
-                {typeof (ZmodfikowanyGrafik), ()=>((TimeTrackingModule.ZmodfikowanyGrafikTable)module.ZmodGrafiku)
+                {typeof (ZmodfikowanyGrafik), ()=>module.ZmodGrafiku
                   .WgKierownik[PracownikPodstawowy].CreateView()},
-                {typeof (RejestracjaNadgodzin), ()=>((TimeTrackingModule.RejestracjaNadgodzinTable)module.RejNadgodzin)
+                {typeof (RejestracjaNadgodzin), ()=>module.RejNadgodzin
                    .WgPracownikDefinicja[PracownikPodstawowy].CreateView()},
-                {typeof (StartHour), ()=>((TimeTrackingModule.StartHourTable)module.StartHours)
+                {typeof (StartHour), ()=>module.StartHours
                    .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (StartHourTakeOver), ()=>((TimeTrackingModule.StartHourTakeOverTable)module.StartHouTakeOver)
+                {typeof (StartHourTakeOver), ()=>module.StartHouTakeOver
                  .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (WorkTimeIntern), ()=>((TimeTrackingModule.WorkTimeInternTable)module.WorkTimeInterns)
+                {typeof (WorkTimeIntern), ()=>module.WorkTimeInterns
                  .WgPracownik[PracownikPodstawowy].CreateView()},
-                {typeof (WyjsciePrywatne), ()=>((TimeTrackingModule.WyjsciePrywatneTable)module.WyjPrywatne)
+                {typeof (WyjsciePrywatne), ()=>module.WyjPrywatne
                    .WgPracownik[PracownikPodstawowy].CreateView()}
             }[typeof(T)]();
         }
