@@ -15,7 +15,7 @@ namespace dorbenor.timetracking.General;
 /// One view info per row type T; the dictionary at the end picks the table and filter for T, and
 /// any other T throws KeyNotFoundException.
 /// </summary>
-public class KierownikNetInfoPracownicyViewInfo<T> : KierownikNetBaseViewInfo<T> where T : Soneta.Business.IRow
+public class KierownikNetInfoPracownicyViewInfo<T> : KierownikNetBaseViewInfo<T> where T : IRow
 {
     protected override View ViewCreate(WnioskiNetParams pars)
     {
@@ -26,8 +26,8 @@ public class KierownikNetInfoPracownicyViewInfo<T> : KierownikNetBaseViewInfo<T>
         // Every filter below starts from this set of subordinates, so a manager never sees rows of
         // employees outside the structure type set in the config.
         var pracownicy = StrukturaWniosek.GetPodwładniKierWidoki(supervisor, typStruktury);
-        var moduleKadry = Soneta.Kadry.KadryModule.GetInstance(pars.Context.Session);
-        var moduleKalend = Soneta.Kalend.KalendModule.GetInstance(pars.Context.Session);
+        var moduleKadry = KadryModule.GetInstance(pars.Context.Session);
+        var moduleKalend = KalendModule.GetInstance(pars.Context.Session);
         var iBadaniaLekarskieTable = moduleKadry.BadaniaLekarskie.WgPracownik.CreateView();
         RowCondition condBadaniaLekarskie = new FieldCondition.In(nameof(BadanieLekarskie.Pracownik), pracownicy.ToArray());
 
@@ -94,7 +94,7 @@ public class KierownikNetInfoPracownicyViewInfo<T> : KierownikNetBaseViewInfo<T>
 
         // The lambdas defer view creation, so only the view for T is built; the conditions for the
         // other types are made but unused.
-        return new Dictionary<Type, System.Func<View>>()
+        return new Dictionary<Type, Func<View>>()
         {
             { typeof(BadanieLekarskie), () => moduleKadry.BadaniaLekarskie.WgPracownik[condBadaniaLekarskie].CreateView() },
             { typeof(LimitNieobecnosci), () => moduleKalend.LimNieobecnosci.WgPracownik[condLimNieobecnosci].CreateView() },
