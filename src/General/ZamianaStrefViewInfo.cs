@@ -21,9 +21,7 @@ public class ZamianaStrefViewInfo: ViewInfo
         // than replaced.
         if (!args.Context.Contains(typeof(WParams)))
         {
-            Context context = args.Context;
-            WParams wParams = new(args.Context);
-            context.Set(wParams);
+            args.Context.Set(new WParams(args.Context));
         }
     }
 
@@ -36,8 +34,8 @@ public class ZamianaStrefViewInfo: ViewInfo
     }
     protected View ViewCreate(WParams pars)
     {
-        TimeTrackingModule etModule = TimeTrackingModule.GetInstance(pars.Session);
-        return etModule.ZamianyStref.CreateView();
+        TimeTrackingModule module = TimeTrackingModule.GetInstance(pars.Session);
+        return module.ZamianyStref.CreateView();
     }
 
     public class WParams : ContextBase
