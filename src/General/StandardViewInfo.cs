@@ -12,7 +12,6 @@ namespace dorbenor.timetracking.General
     {
         protected override View ViewCreate(WnioskiParams pars)
         {
-            var resourceName = ResourceName;
             var module = TimeTrackingModule.GetInstance(pars.Session);
 
             var condData = RowCondition.Empty;
