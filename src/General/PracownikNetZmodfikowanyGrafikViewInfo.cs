@@ -13,9 +13,7 @@ namespace dorbenor.timetracking.General
         public PracownikNetZmodfikowanyGrafikViewInfo() : base()
         {
             InitContext += PracownikNetZmodfikowanyGrafikViewInfo_InitContext;
-            // The CreateView handler shares the InitContext name; the two are told apart only by
-            // their argument types.
-            CreateView += PracownikNetZmodfikowanyGrafikViewInfo_InitContext;
+            CreateView += PracownikNetZmodfikowanyGrafikViewInfo_CreateView;
         }
 
         public static bool IsVisible(Context context)
@@ -32,7 +30,7 @@ namespace dorbenor.timetracking.General
             args.Context.TryAdd(() => new WnioskiNetParams(args.Context));
         }
 
-        private void PracownikNetZmodfikowanyGrafikViewInfo_InitContext(object sender, CreateViewEventArgs args)
+        private void PracownikNetZmodfikowanyGrafikViewInfo_CreateView(object sender, CreateViewEventArgs args)
         {
             // The base handler runs before our view is set, so our view is the one that remains.
             base.KadryNetViewInfo_CreateView(sender, args);
