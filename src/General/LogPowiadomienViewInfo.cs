@@ -50,7 +50,7 @@ namespace dorbenor.timetracking.General
             if (okres != FromTo.Empty && okres != FromTo.All)
             {
                 if (okres.From != Date.MinValue)
-                    w &= new FieldCondition.GreaterEqual("Czas", ((DateTime)okres.From));
+                    w &= new FieldCondition.GreaterEqual("Czas", (DateTime)okres.From);
                 // The upper bound is exclusive on the next day so the whole last day is included,
                 // e.g. To of the 10th gives Czas before the 11th at 00:00.
                 if (okres.To != Date.MaxValue)
@@ -158,9 +158,9 @@ namespace dorbenor.timetracking.General
 
             private void Load()
             {
-                if (LoadProperty("Okres", Klucz) is FromTo dane)
+                if (LoadProperty("Okres", Klucz) is FromTo okres)
                 {
-                    SetContext(typeof(FromTo), dane);
+                    SetContext(typeof(FromTo), okres);
                 }
                 if (LoadProperty("Pokaz", Klucz) is LogPowiadomienPokaz pokaz)
                 {
