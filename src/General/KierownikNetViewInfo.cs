@@ -37,10 +37,10 @@ namespace dorbenor.timetracking.General
             var typStruktury = pars.Session.TimeTrackingCoreConfig().TypStruktury.ToTypStruktury();
             // Subordinates in the structure type set in the TimeTracking configuration. Every
             // Pracownik and Kierownik filter below is limited to this list.
-            var list = StrukturaWniosek.GetPodwładniKierWidoki(zalogowanyPracownikObiekt, typStruktury);
+            var podwladni = StrukturaWniosek.GetPodwładniKierWidoki(zalogowanyPracownikObiekt, typStruktury);
             // condData is used by tables whose period field is "Data". It is combined with the
             // period filter and the employee filter below.
-            RowCondition condData = new FieldCondition.In("Pracownik", list.ToArray());
+            RowCondition condData = new FieldCondition.In("Pracownik", podwladni.ToArray());
             // An empty period means no period was chosen, and FromTo.All then shows every date
             // rather than none.
             if (pars.Okres == FromTo.Empty)
@@ -59,7 +59,7 @@ namespace dorbenor.timetracking.General
             }
             // Schedule publications and changes are keyed by "Kierownik" rather than "Pracownik",
             // so the same rules are applied to that field.
-            RowCondition condDataKierownik = new FieldCondition.In("Kierownik", list.ToArray());
+            RowCondition condDataKierownik = new FieldCondition.In("Kierownik", podwladni.ToArray());
             if (pars.Okres == FromTo.Empty)
             {
                 condDataKierownik &= new FieldCondition.Contain("Data", FromTo.All);
@@ -74,7 +74,7 @@ namespace dorbenor.timetracking.General
             }
             // condDzien is for tables whose period field is "Dzien". It covers most request types,
             // including overtime, remote work and trips.
-            RowCondition condDzien = new FieldCondition.In("Pracownik", list.ToArray());
+            RowCondition condDzien = new FieldCondition.In("Pracownik", podwladni.ToArray());
             if (pars.Okres == FromTo.Empty)
             {
                 condDzien &= new FieldCondition.Contain("Dzien", FromTo.All);
@@ -89,7 +89,7 @@ namespace dorbenor.timetracking.General
                 condDzien &= new FieldCondition.Equal("Pracownik", pars.Pracownik);
             }
             // StartHour is filtered by its "OkresDzien" field.
-            RowCondition condOkresDzien = new FieldCondition.In("Pracownik", list.ToArray());
+            RowCondition condOkresDzien = new FieldCondition.In("Pracownik", podwladni.ToArray());
             if (pars.Okres == FromTo.Empty)
             {
                 condOkresDzien &= new FieldCondition.Contain("OkresDzien", FromTo.All);
@@ -104,7 +104,7 @@ namespace dorbenor.timetracking.General
             }
             // StartHourTakeOver has no period field of its own, so it is filtered by the period of
             // its linked StartHour.
-            RowCondition condSHOkresDzien = new FieldCondition.In("Pracownik", list.ToArray());
+            RowCondition condSHOkresDzien = new FieldCondition.In("Pracownik", podwladni.ToArray());
             if (pars.Okres == FromTo.Empty)
             {
                 condSHOkresDzien &= new FieldCondition.Contain("StartHour.OkresDzien", FromTo.All);
@@ -119,7 +119,7 @@ namespace dorbenor.timetracking.General
             }
             // Has no period filter. Used for nursing declarations and trip days off, which are
             // shown regardless of the chosen period.
-            RowCondition condPracownik = new FieldCondition.In("Pracownik", list.ToArray());
+            RowCondition condPracownik = new FieldCondition.In("Pracownik", podwladni.ToArray());
             if (pars.Pracownik != null)
             {
                 condPracownik &= new FieldCondition.Equal("Pracownik", pars.Pracownik);
