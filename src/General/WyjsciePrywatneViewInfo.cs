@@ -44,7 +44,7 @@ namespace dorbenor.timetracking.General
 
     protected View ViewCreate(WParams pars)
     {
-      var instance = TimeTrackingModule.GetInstance(pars.Session);
+      var module = TimeTrackingModule.GetInstance(pars.Session);
 
       RowCondition rc = RowCondition.Empty;
       // An empty period is widened to all dates instead of matching nothing.
@@ -60,9 +60,9 @@ namespace dorbenor.timetracking.General
 
       // With no employee chosen every exit in the workflow index is listed, across all employees.
       if (pars.Pracownik == null)
-        return instance.WyjPrywatne.WgWFWorkflow[rc].CreateView();
+        return module.WyjPrywatne.WgWFWorkflow[rc].CreateView();
       else
-        return instance.WyjPrywatne.WgPracownik[pars.Pracownik][rc].CreateView();
+        return module.WyjPrywatne.WgPracownik[pars.Pracownik][rc].CreateView();
 
     }
 
