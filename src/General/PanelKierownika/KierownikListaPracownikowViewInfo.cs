@@ -74,7 +74,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 Pracownik pracownik = (Pracownik)pars.Session.Login.WebUserInstance.Host;
                 // The employee is fetched again by ID from this session's table before the helper
                 // is called.
-                var z = KierownikHelper.GetPodwładniLista(((KadryModule.PracownikTable)KadryModule.GetInstance(pars.Session).Pracownicy)[pracownik.ID]);
+                var z = KierownikHelper.GetPodwładniLista(KadryModule.GetInstance(pars.Session).Pracownicy[pracownik.ID]);
                 view.Condition &= new Soneta.Business.FieldCondition.In("Kod", [.. z.Select(x => x.Kod)]);
             }
             else
@@ -174,8 +174,8 @@ namespace dorbenor.timetracking.General.PanelKierownika
             public object GetListPracownik()
             {
                 List<Pracownik> pracownicy = new List<Pracownik>();
-                Pracownik kierownik = (Pracownik)((Pracownik)Session.Login.WebUserInstance.Host);
-                var pracownik = ((KadryModule.PracownikTable)KadryModule.GetInstance(Session).Pracownicy)[(int)kierownik.ID];
+                Pracownik kierownik = (Pracownik)Session.Login.WebUserInstance.Host;
+                var pracownik = KadryModule.GetInstance(Session).Pracownicy[kierownik.ID];
                 pracownicy.AddRange(KierownikHelper.GetPodwładniLista(pracownik));
                 Soneta.Business.LookupInfo.EnumerableItem list = new Soneta.Business.LookupInfo.EnumerableItem("T", pracownicy, ["Kod"]);
                 list.ComboBox = false;
