@@ -74,8 +74,8 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 Pracownik pracownik = (Pracownik)pars.Session.Login.WebUserInstance.Host;
                 // The employee is fetched again by ID from this session's table before the helper
                 // is called.
-                var z = KierownikHelper.GetPodwładniLista(KadryModule.GetInstance(pars.Session).Pracownicy[pracownik.ID]);
-                view.Condition &= new Soneta.Business.FieldCondition.In("Kod", [.. z.Select(x => x.Kod)]);
+                var podwładni = KierownikHelper.GetPodwładniLista(KadryModule.GetInstance(pars.Session).Pracownicy[pracownik.ID]);
+                view.Condition &= new Soneta.Business.FieldCondition.In("Kod", [.. podwładni.Select(x => x.Kod)]);
             }
             else
             {

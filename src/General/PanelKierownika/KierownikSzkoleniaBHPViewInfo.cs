@@ -40,8 +40,8 @@ namespace dorbenor.timetracking.General.PanelKierownika
             {
                 Pracownik pracownik = (Pracownik)pars.Session.Login.WebUserInstance.Host;
 
-                var z = KierownikHelper.GetPodwładniLista(KadryModule.GetInstance(pars.Session).Pracownicy[pracownik.ID]);
-                view.Condition &= new Soneta.Business.FieldCondition.In("Pracownik.Kod", [.. z.Select(x => x.Kod)]);
+                var podwładni = KierownikHelper.GetPodwładniLista(KadryModule.GetInstance(pars.Session).Pracownicy[pracownik.ID]);
+                view.Condition &= new Soneta.Business.FieldCondition.In("Pracownik.Kod", [.. podwładni.Select(x => x.Kod)]);
             }
             else
             {
