@@ -63,7 +63,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
             // are kept, so people who left earlier drop out.
             if (pars.Okres != FromTo.All)
             {
-                view.Condition &= new Soneta.Business.FieldCondition.GreaterEqual("Last.Etat.Okres.To", pars.Okres.From);
+                view.Condition &= new FieldCondition.GreaterEqual("Last.Etat.Okres.To", pars.Okres.From);
             }
 
             // With no employee picked, the list is cut to the subordinates of the logged-in user's
@@ -75,11 +75,11 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 // The employee is fetched again by ID from this session's table before the helper
                 // is called.
                 var podwładni = KierownikHelper.GetPodwładniLista(KadryModule.GetInstance(pars.Session).Pracownicy[pracownik.ID]);
-                view.Condition &= new Soneta.Business.FieldCondition.In("Kod", [.. podwładni.Select(x => x.Kod)]);
+                view.Condition &= new FieldCondition.In("Kod", [.. podwładni.Select(x => x.Kod)]);
             }
             else
             {
-                view.Condition &= new Soneta.Business.FieldCondition.Equal("Kod", pars.Pracownik.Kod);
+                view.Condition &= new FieldCondition.Equal("Kod", pars.Pracownik.Kod);
             }
 
 
@@ -177,7 +177,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 Pracownik kierownik = (Pracownik)Session.Login.WebUserInstance.Host;
                 var pracownik = KadryModule.GetInstance(Session).Pracownicy[kierownik.ID];
                 pracownicy.AddRange(KierownikHelper.GetPodwładniLista(pracownik));
-                Soneta.Business.LookupInfo.EnumerableItem list = new Soneta.Business.LookupInfo.EnumerableItem("T", pracownicy, ["Kod"]);
+                LookupInfo.EnumerableItem list = new LookupInfo.EnumerableItem("T", pracownicy, ["Kod"]);
                 list.ComboBox = false;
                 return list;
             }

@@ -27,12 +27,12 @@ namespace dorbenor.timetracking.General.PanelKierownika
             View view = KadryModule.GetInstance(pars.Context.Session).SzkoleniaBHP.WgPracownik.CreateView();
             if (pars.Definicja != null)
             {
-                view.Condition &= new Soneta.Business.FieldCondition.Equal("Definicja", pars.Definicja);
+                view.Condition &= new FieldCondition.Equal("Definicja", pars.Definicja);
             }
             if (pars.Okres != FromTo.All && pars.Okres != FromTo.Empty)
             {
                 // Keeps trainings whose Termin falls within the chosen period.
-                view.Condition &= new Soneta.Business.FieldCondition.Contain("Termin", pars.Okres);
+                view.Condition &= new FieldCondition.Contain("Termin", pars.Okres);
             }
             // The same subordinate rule as the employee list, applied through the training's
             // Pracownik.Kod.
@@ -41,11 +41,11 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 Pracownik pracownik = (Pracownik)pars.Session.Login.WebUserInstance.Host;
 
                 var podwładni = KierownikHelper.GetPodwładniLista(KadryModule.GetInstance(pars.Session).Pracownicy[pracownik.ID]);
-                view.Condition &= new Soneta.Business.FieldCondition.In("Pracownik.Kod", [.. podwładni.Select(x => x.Kod)]);
+                view.Condition &= new FieldCondition.In("Pracownik.Kod", [.. podwładni.Select(x => x.Kod)]);
             }
             else
             {
-                view.Condition &= new Soneta.Business.FieldCondition.Equal("Pracownik.Kod", pars.Pracownik.Kod);
+                view.Condition &= new FieldCondition.Equal("Pracownik.Kod", pars.Pracownik.Kod);
             }
 
             return view;
@@ -149,7 +149,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 Pracownik kierownik = (Pracownik)Session.Login.WebUserInstance.Host;
                 var pracownik = KadryModule.GetInstance(Session).Pracownicy[kierownik.ID];
                 pracownicy.AddRange(KierownikHelper.GetPodwładniLista(pracownik));
-                Soneta.Business.LookupInfo.EnumerableItem list = new Soneta.Business.LookupInfo.EnumerableItem("T", pracownicy, ["Kod"]);
+                LookupInfo.EnumerableItem list = new LookupInfo.EnumerableItem("T", pracownicy, ["Kod"]);
                 list.ComboBox = false;
                 return list;
             }
@@ -159,7 +159,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
             public object GetListDefinicja()
             {
                 View result = KadryModule.GetInstance(Context).DefSzkolenBHP.CreateView();
-                result.Condition &= new Soneta.Business.FieldCondition.Equal("Blokada", false);
+                result.Condition &= new FieldCondition.Equal("Blokada", false);
                 return result;
             }
 
