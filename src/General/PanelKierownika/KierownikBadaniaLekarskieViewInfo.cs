@@ -172,7 +172,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 // With nothing remembered the period defaults to the whole current year.
                 Context[typeof(FromTo)] = obj == null ? FromTo.Year(Date.Today.Year) : (FromTo)obj;
                 obj = LoadProperty("Pracownik", key);
-                Pracownik = obj == null ? null : (Pracownik)obj;
+                Pracownik = (Pracownik)obj;
             }
             protected void Save()
             {

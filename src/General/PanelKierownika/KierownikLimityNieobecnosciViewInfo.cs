@@ -193,7 +193,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
 				obj = LoadProperty("Dzien", key);
 				dzien = obj == null ? Date.Today : (Date)obj;
 				obj = LoadProperty("Pracownik", key);
-				Pracownik = obj == null ? null : (Pracownik)obj;
+				Pracownik = (Pracownik)obj;
 			}
 			protected void Save()
 			{

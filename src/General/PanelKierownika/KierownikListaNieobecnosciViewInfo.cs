@@ -116,7 +116,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
         SetContext(typeof(FromTo), LoadProperty<FromTo>("Okres", Key, FromTo.Month(Date.Today.Year, Date.Today.Month)));
 
         object obj = LoadProperty("Pracownik", Key);
-        Pracownik = obj == null ? null : (Pracownik)obj;
+        Pracownik = (Pracownik)obj;
       }
 
       [Soneta.Langs.TranslateIgnore]

@@ -194,7 +194,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 object pracownik = LoadProperty("Pracownik", Key);
                 // Assigning through the property also runs Save, so loading writes the values
                 // straight back.
-                Pracownik = (pracownik == null) ? null : (Pracownik)pracownik;
+                Pracownik = (Pracownik)pracownik;
             }
             [TranslateIgnore]
             protected void Save()

@@ -139,7 +139,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 {
                     // The definition is looked up again by Guid in this session's table, so a row
                     // from another session is not stored in the context.
-                    Context[typeof(DefinicjaSzkoleniaBHP)] = ((value != null) ? KadryModule.GetInstance(Session).DefSzkolenBHP[value.Guid] : null);
+                    Context[typeof(DefinicjaSzkoleniaBHP)] = value != null ? KadryModule.GetInstance(Session).DefSzkolenBHP[value.Guid] : null;
                     Save();
                 }
             }
@@ -169,14 +169,13 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 // not run while loading.
                 SetContext(typeof(DefinicjaSzkoleniaBHP), LoadProperty("Definicja", key));
 
-                object value;
-                value = LoadProperty("Okres", key);
+                object value = LoadProperty("Okres", key);
                 // With no saved period the default is the whole current year, unlike the monthly
                 // default in the employee list.
-                Context[typeof(FromTo)] = ((value == null) ? FromTo.Year(Date.Today.Year) : ((FromTo)value));
+                Context[typeof(FromTo)] = value == null ? FromTo.Year(Date.Today.Year) : (FromTo)value;
 
                 value = LoadProperty("Pracownik", key);
-                Pracownik = ((value == null) ? null : ((Pracownik)value));
+                Pracownik = (Pracownik)value;
             }
             protected void Save()
             {
