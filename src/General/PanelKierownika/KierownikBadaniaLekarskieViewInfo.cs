@@ -131,8 +131,8 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 var listaP = new List<Pracownik>();
                 var pracownik = (Pracownik)Session.Login.WebUserInstance.Host;
                 
-                var pracownic = KadryModule.GetInstance(Session).Pracownicy[pracownik.ID];
-                listaP.AddRange(dorbenor.timetracking.Helper.KierownikHelper.GetPodwładniLista(pracownic));       
+                var kierownik = KadryModule.GetInstance(Session).Pracownicy[pracownik.ID];
+                listaP.AddRange(dorbenor.timetracking.Helper.KierownikHelper.GetPodwładniLista(kierownik));       
                 
                 LookupInfo.EnumerableItem pl = new LookupInfo.EnumerableItem("T", listaP, "Kod");
                 pl.ComboBox = false;
