@@ -38,7 +38,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
             // The remembered date is reused only when the context carries a period and the stored
             // date is valid and non-null; otherwise today is shown.
             FromTo okres = (_context.Contains<FromTo>() && lastEditedDate.IsValid && !lastEditedDate.IsNull) ? FromTo.Day(lastEditedDate) : FromTo.Day(Date.Today);
-            YearMonth year = okres.ToYearMonth();
+            YearMonth miesiąc = okres.ToYearMonth();
             // The logged-in employee is the fallback when no saved selection exists.
             PracownikWyswietlany = PracownikZalogowany;
             Pracownik pracownik = (Pracownik)ContextPropertyExtender.LoadProperty(_context, this, "PracownikWyswietlany", "KadryNet.Podwladni");
@@ -54,7 +54,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
                 if (pracownik != null) PracownikWyswietlany = pracownik;
             }
             Okres = okres;
-            WidocznyOkres = year;
+            WidocznyOkres = miesiąc;
             // Persists the resolved selection so the next panel opening starts from it.
             Save();
         }
