@@ -12,7 +12,7 @@ namespace dorbenor.timetracking.General.PanelKierownikaCzasPracy
     private void _customViewInfo_UpdateDataSource(object sender, UpdateDataSourceEventArgs args)
     {
       var list = GetListFromContext(args.Context);
-      foreach (var person in list.Where(aa))
+      foreach (var person in list.Where(IsFocusedPerson))
       {
         person.Edytowany = true;
       }

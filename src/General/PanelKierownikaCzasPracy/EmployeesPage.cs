@@ -103,7 +103,7 @@ namespace dorbenor.timetracking.General.PanelKierownikaCzasPracy
       return null;
     }
 
-    bool aa(Person item)
+    bool IsFocusedPerson(Person item)
     {
      return item.Pracownik.ID == this.FocusetData;
     }
