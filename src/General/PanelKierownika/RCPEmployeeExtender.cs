@@ -9,7 +9,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
   /// <summary>
   /// Rozszerza funkcjonalność klasy PracownikCzasPracyBaseExtender o wymaganą / potrzebną funkcjonalność z projektu timetracking. 
   /// </summary>
-  class RCPEmployeeExtender : Soneta.Kalend.UI.PracownikCzasPracyBaseExtender
+  class RCPEmployeeExtender : PracownikCzasPracyBaseExtender
   {
     /// <summary>
     /// The period starts as today only, so the norm fill in StworzDzienNorma touches a single day
@@ -64,7 +64,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
     {
       using (var tr = this.Session.Logout(true))
       {
-        var kalkulator = new Soneta.Kalend.KalkulatorPlanu(this.Pracownik);
+        var kalkulator = new KalkulatorPlanu(this.Pracownik);
 
         // Wczytujemy okres do kalkulatora planu:
         kalkulator.LoadOkres(this.Okres);
@@ -75,7 +75,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
 
           if (day == null)
           {
-            var newDay = new Soneta.Kalend.DzienPracy(this.Pracownik, date);
+            var newDay = new DzienPracy(this.Pracownik, date);
             Soneta.Kadry.KadryModule.GetInstance(this.Session).Kalend.DniPracy.AddRow(newDay);
             newDay.Copy(kalkulator[date]);
           }
@@ -97,7 +97,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
       get
       {
         // Settlement is shown only when an overtime store month is set in the configuration.
-        return this.Session.GetKalend().Config.Nadgodziny.MagazynNadgodzin != Soneta.Types.YearMonth.Empty;
+        return this.Session.GetKalend().Config.Nadgodziny.MagazynNadgodzin != YearMonth.Empty;
       }
     }
 

@@ -13,7 +13,7 @@ namespace dorbenor.timetracking.General.PanelKierownikaCzasPracy
     {
       this.Pracownik = pracownik;
       // The history is taken for the day the object is built and is not refreshed later.
-      this.PracHistoria = pracownik[Soneta.Types.Date.Today];
+      this.PracHistoria = pracownik[Date.Today];
       this.Session = pracownik.Session;
     }
 

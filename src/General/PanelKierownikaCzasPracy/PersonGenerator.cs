@@ -35,7 +35,7 @@ namespace dorbenor.timetracking.General.PanelKierownikaCzasPracy
       // Pobieramy pracownika:
       var worker = (Pracownik)session.Login.WebUserInstance.Host;
       // Reads the host employee again by ID, so the record belongs to the given session.
-      var pracownik = Soneta.Kadry.KadryModule.GetInstance(session).Pracownicy[worker.ID];
+      var pracownik = KadryModule.GetInstance(session).Pracownicy[worker.ID];
       if (pracownik == null)
       {
         return people;
