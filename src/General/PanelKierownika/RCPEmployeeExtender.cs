@@ -27,7 +27,7 @@ namespace dorbenor.timetracking.General.PanelKierownika
     public static bool IsVisible()
     {
       var environmentExtender = new Soneta.Business.UI.EnvironmentExtender();
-      return environmentExtender.IsMobile == false;
+      return !environmentExtender.IsMobile;
     }
 
 
