@@ -32,16 +32,16 @@ public class RCPDelNieobecnosci
                 var nieobecnosc = Person.Pracownik.Nieobecnosci[day];
                 if (nieobecnosc != null)
                 {
-                    var moduleKalend = Soneta.Kalend.KalendModule.GetInstance(Context.Session);
-                    // Despite its name, this list holds the definitions that may be deleted;
+                    var moduleKalend = KalendModule.GetInstance(Context.Session);
+                    // This list holds the definitions that may be deleted;
                     // absences of other definitions are skipped.
-                    var notDelete = moduleKalend.DefNieobecnosci.WgKodu.Where(x => x.WniosekUrlopowy).ToList();
-                    if (notDelete.Contains(nieobecnosc.Definicja))
+                    var deletable = moduleKalend.DefNieobecnosci.WgKodu.Where(x => x.WniosekUrlopowy).ToList();
+                    if (deletable.Contains(nieobecnosc.Definicja))
                     {
                         // A settled absence stops the whole run; the transaction is not committed,
                         // so deletions of earlier days are discarded.
                         if(nieobecnosc.IsRozliczona)
-                            throw (new System.Exception("Nie można usunąć nieobecności, nieobecność jest rozliczona"));
+                            throw new System.Exception("Nie można usunąć nieobecności, nieobecność jest rozliczona");
 
                         if (nieobecnosc.GetCanDelete())
                         {
