@@ -43,7 +43,7 @@ public class RCPAddNieobecnosc
                 var dzienPracy = module.DniPracy.WgPracownik[pracownik][Params.Okres.From];
                 if (dzienPracy == null && Params.NieobecnoscGodzinowa)
                 {
-                    throw (new Exception(CoreTools.Translate("Najpier stworz dzien pracy aby dodac nieobecnosc godzinowa")));
+                    throw new Exception(CoreTools.Translate("Najpier stworz dzien pracy aby dodac nieobecnosc godzinowa"));
                 }
                 var nieobecnosc = new NieobecnośćPracownika(Person.Pracownik);
 
@@ -55,7 +55,7 @@ public class RCPAddNieobecnosc
                 {
                     // A zero length would give OdGodziny equal to DoGodziny, so it is refused
                     // before any zone is touched.
-                    if (Time.IsEmptyOrZero(Params.Czas)) throw (new Exception(CoreTools.Translate("Czas nieobecności godzinowej nie może byc zerowy")));
+                    if (Time.IsEmptyOrZero(Params.Czas)) throw new Exception(CoreTools.Translate("Czas nieobecności godzinowej nie może byc zerowy"));
                     nieobecnosc.OdGodziny = Params.OdGodziny;
                     // For example, from 10:00 with Czas 2:00 gives 12:00.
                     nieobecnosc.DoGodziny = Params.OdGodziny + Params.Czas;
@@ -93,7 +93,7 @@ public class RCPAddNieobecnosc
             {
                 // Rethrows with only the message, so the user sees the text; the original stack
                 // and type are not kept.
-                throw (new Exception(e.Message ?? ""));
+                throw new Exception(e.Message ?? "");
             }
         }
     }
@@ -109,7 +109,7 @@ public class RCPAddNieobecnosc
         var dzienPracy = module.DniPracy.WgPracownik[pracownik][pars.Okres.From];
         if (dzienPracy == null)
         {
-            throw (new Exception(CoreTools.Translate("Aby dodać nieobecność godzinową w pierwszej kolejnosci stworz dzien pracy.")));
+            throw new Exception(CoreTools.Translate("Aby dodać nieobecność godzinową w pierwszej kolejnosci stworz dzien pracy."));
         }
         var czasNieobecnosci = new FromTime(pars.OdGodziny, pars.Czas);
 
@@ -136,7 +136,7 @@ public class RCPAddNieobecnosc
 
         if (!pasuje)
         {
-            throw (new Exception(CoreTools.Translate("Czas nieobcności nie zawiera sie w czasie pracy")));
+            throw new Exception(CoreTools.Translate("Czas nieobcności nie zawiera sie w czasie pracy"));
         }
 
         foreach (StrefaPracy sp in dzienPracy.Strefy)
@@ -210,7 +210,7 @@ public class RCPAddNieobecnosc
 
         if (norma.Dni > limit)
         {
-            throw (new Exception(string.Format(dorbenor.timetracking.UI.Strings.Ver_LimitOkolicznosciowy, limitStr)));
+            throw new Exception(string.Format(dorbenor.timetracking.UI.Strings.Ver_LimitOkolicznosciowy, limitStr));
         }
     }
 
@@ -250,7 +250,7 @@ public class RCPAddNieobecnosc
         }
         public DefinicjaNieobecnosci[] GetListDefNieobecnosci()
         {
-            var moduleKalend = Soneta.Kalend.KalendModule.GetInstance(this.Session);
+            var moduleKalend = KalendModule.GetInstance(this.Session);
             return moduleKalend.DefNieobecnosci.WgKodu.Where(x => x.WniosekUrlopowy).ToArray();
         }
 
@@ -260,7 +260,7 @@ public class RCPAddNieobecnosc
             get { return this._nieobecnoscGodzinowa; }
             set
             {
-                if (value == true)
+                if (value)
                 {
                     // Hourly absence covers one day, so a longer period is cut to its first day.
                     if (_okres.Days > 1)
