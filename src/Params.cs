@@ -52,7 +52,7 @@ namespace dorbenor.timetracking {
         /// Defaults are set first and Load runs last, so stored values from the login override the
         /// current month and the empty employee.
         /// </summary>
-        public WnioskiParams(Soneta.Business.Context context) : base(context) {
+        public WnioskiParams(Context context) : base(context) {
             Context[typeof(FromTo)] = (FromTo)Date.Today.ToYearMonth();
             Context[typeof(Pracownik)] = null;
             Load();
@@ -105,10 +105,10 @@ namespace dorbenor.timetracking {
 
         #region konstruktor
 
-        public WnioskiNetParams(Soneta.Business.Context context) : base(context) {
+        public WnioskiNetParams(Context context) : base(context) {
             // Uses the context's ActualDate when present, otherwise today, so the default period
             // follows the date the session works with.
-            Date actual = Context.Contains(typeof(Soneta.Business.ActualDate)) ? (Context[typeof(Soneta.Business.ActualDate)] as Soneta.Business.ActualDate).Actual :
+            Date actual = Context.Contains(typeof(ActualDate)) ? (Context[typeof(ActualDate)] as ActualDate).Actual :
                         Date.Today;
             // Default is the whole year of that date, for example any day in 2024 gives the full
             // year 2024.
@@ -175,7 +175,7 @@ namespace dorbenor.timetracking {
 
         #region konstruktor
 
-        public StrukturaParams(Soneta.Business.Context context) : base(context) {
+        public StrukturaParams(Context context) : base(context) {
             Context[typeof(Pracownik)] = null;
             Context[typeof(TypStruktury)] = TypStruktury.Role;            
             Load();

@@ -12,7 +12,7 @@ namespace dorbenor.timetracking.ExtensionsUI
         public GenercExt(T wniosek)
         {
             Wniosek = wniosek;
-            Konfiguracja = new dorbenor.timetracking.Model.KonfiguracjaUI();
+            Konfiguracja = new KonfiguracjaUI();
         }
 
         /// <summary>
