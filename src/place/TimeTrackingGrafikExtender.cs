@@ -27,9 +27,7 @@ namespace dorbenor.timetracking.place {
       var info = new ViewInfo();
       info.CreateView += (_, args) =>
       {
-        var view = TimeTrackingModule.GetInstance(this.Session).GrafikiKal.CreateView();
-
-        args.View = view;
+        args.View = TimeTrackingModule.GetInstance(this.Session).GrafikiKal.CreateView();
       };
       return info;
     }
