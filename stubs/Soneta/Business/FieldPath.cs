@@ -37,7 +37,7 @@ namespace Soneta.Business {
             return depth;
         }
 
-        private static object Normalize(object value) => value is Date d && !d.IsNull ? (object)(DateTime)d : value;
+        private static object Normalize(object value) => value is Date d && !d.IsNull ? (DateTime)d : value;
 
         internal static new bool Equals(object a, object b) {
             if (a == null || b == null)

@@ -43,7 +43,7 @@ namespace Soneta.Business {
             InitContext?.Invoke(this, new ContextEventArgs(context));
             var args = new CreateViewEventArgs(context);
             CreateView?.Invoke(this, args);
-            return (object)args.View ?? args.DataSource;
+            return args.View ?? args.DataSource;
         }
 
         /// <summary>What the host does before an action on the focused item; gives the item the action gets.</summary>
