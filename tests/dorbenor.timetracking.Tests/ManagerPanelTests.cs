@@ -48,7 +48,7 @@ namespace dorbenor.timetracking.Tests
             new RCPDelNieobecnosci { Context = ctx, Person = new Person(o.A) }.DeleteNieobecnosc();
         }
 
-        [Fact] // J46
+        [Fact]
         public void WorkTimePanelShowsFirstSubordinateThenTheChoiceRememberedPerLogin()
         {
             var org = new Org();
@@ -69,7 +69,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal(own.A, new KierownikCzasPracyExt(own.Context()).PracownikWyswietlany);
         }
 
-        [Fact] // J47
+        [Fact]
         public void SubordinatesPageListsThoseWithAnRcpOperatorAndReReadsTheFocusedOne()
         {
             var org = new Org();
@@ -97,7 +97,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Empty((Person[])new EmployeesPage().CustomViewInfo.Open(org.Context()));
         }
 
-        [Fact] // J48
+        [Fact]
         public void EmployeeTimePanelFillsEveryDayOfThePeriodFromThePlan()
         {
             var org = new Org();
@@ -118,7 +118,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Throws<ArgumentNullException>(() => ext.Pracownik = null);
         }
 
-        [Theory] // J49
+        [Theory]
         [InlineData(true, "UW", 10, 2, 3, "UW:1:10:00-12:00", "8:00-10:00,12:00-16:00")]
         [InlineData(false, "UW", 0, 0, 3, "UW:3:0:00-0:00", "-")]
         [InlineData(false, "UOK", 0, 0, 2, "UOK:2:0:00-0:00", "-")] // ŚmierćMałżonkaLubDziecka: 2 days allowed
@@ -131,7 +131,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal(zones, Zones(org.A, Mon));
         }
 
-        [Theory] // J49 error paths: each leaves nothing saved
+        [Theory] // Error paths: each leaves nothing saved
         [InlineData(false, true, "UW", 10, 2, 1, "Najpier stworz dzien pracy aby dodac nieobecnosc godzinowa")]
         [InlineData(true, true, "UW", 10, 0, 1, "Czas nieobecności godzinowej nie może byc zerowy")]
         [InlineData(true, true, "UW", 15, 2, 1, "Czas nieobcności nie zawiera sie w czasie pracy")]
@@ -151,7 +151,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal(dzien ? 1 : 0, org.Kalend.StrefyPracy.Count());
         }
 
-        [Fact] // J50
+        [Fact]
         public void DeleteAbsenceRemovesLeaveRequestAbsencesAndTheWorkDayOfAnHourlyOne()
         {
             var org = new Org();
@@ -179,7 +179,7 @@ namespace dorbenor.timetracking.Tests
             public override bool GetCanDelete() => false;
         }
 
-        [Fact] // J50 error path
+        [Fact]
         public void DeleteAbsenceStoppedBySettledOneLeavesNothingDeleted()
         {
             var org = new Org();

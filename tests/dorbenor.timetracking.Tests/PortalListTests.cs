@@ -19,7 +19,7 @@ namespace dorbenor.timetracking.Tests
 {
     public class PortalListTests
     {
-        // J22-J37: the generic list and, where one exists, the per-type class, over each row type.
+        // The generic list and, where one exists, the per-type class, over each row type.
         [Theory]
         [InlineData(typeof(DeklaracjaKarmienie), typeof(PracownikNetDeklaracjaKarmienieViewInfo))]
         [InlineData(typeof(DzienWolnySwKierownik), null)]
@@ -65,7 +65,7 @@ namespace dorbenor.timetracking.Tests
             Assert.False(IsVisible(perType ?? typeof(PracownikNetViewInfo<>).MakeGenericType(t), o.Context()));
         }
 
-        // J38: results for period = this month; period Empty; employee C chosen; then the
+        // Results for period = this month; period Empty; employee C chosen; then the
         // request structure switched to Urlop, where M is over C only.
         [Theory]
         [InlineData(typeof(DeklaracjaKarmienie), "Pracownik", "A B;A B;;C")]
@@ -123,7 +123,6 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal(expected, string.Join(";", seen));
         }
 
-        // J39
         [Fact]
         public void ManagerStartHoursAreThoseHeDecidesInTheMonth()
         {
@@ -143,7 +142,7 @@ namespace dorbenor.timetracking.Tests
             Assert.True(KierownikNetStartHourViewInfo.IsVisible(ctx));
         }
 
-        // J40-J45: results for the default period; this month; All; Empty; employee C; no employee
+        // Results for the default period; this month; All; Empty; employee C; no employee
         // and another definition; the same reopened in a new context; then the employee and
         // definition pick lists.
         [Theory]
@@ -193,7 +192,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal(expected, string.Join(";", seen));
         }
 
-        // J42: the "last" mode keeps the limits in force on its day, which sets the period's year.
+        // The "last" mode keeps the limits in force on its day, which sets the period's year.
         [Fact]
         public void LimitsInLastModeAreThoseInForceOnTheDay()
         {

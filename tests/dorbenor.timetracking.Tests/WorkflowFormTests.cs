@@ -45,7 +45,7 @@ namespace dorbenor.timetracking.Tests
 
         private static FromTo Per(int from, int to) => new FromTo(Org.Day(from), Org.Day(to));
 
-        [Theory] // J105-J122 and the cancel forms' own request
+        [Theory]
         [InlineData(typeof(WorkflowDeklaracjaKarmienieExtender), typeof(DeklaracjaKarmienie))]
         [InlineData(typeof(WorkflowDzienWolnySwKierownikExtender), typeof(DzienWolnySwKierownik))]
         [InlineData(typeof(WorkflowNowyWakatExtender), typeof(NowyWakat))]
@@ -83,7 +83,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Null(Get(Ext(org, ext, org.Workflow()), type.Name));
         }
 
-        [Fact] // J105
+        [Fact]
         public void FeedingDeclarationIsFoundThroughItsPeriodsWorkflow()
         {
             var org = new Org();
@@ -93,7 +93,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Same(d, new WorkflowDeklaracjaKarmienieExtender { Context = org.Context(), Workflow = wf }.DeklaracjaKarmienie);
         }
 
-        [Theory] // J118-J120, J122
+        [Theory]
         [InlineData(typeof(WorkflowNowyEtatExtender), typeof(NowyEtat))]
         [InlineData(typeof(WorkflowZatrudnienieWewnetrzneExtender), typeof(ZatrudnienieWewn))]
         [InlineData(typeof(WorkflowZatrudnienieZewnetrzneExtender), typeof(ZatrudnienieZewn))]
@@ -120,7 +120,7 @@ namespace dorbenor.timetracking.Tests
             : set.StartsWith("!") ? Enum.GetValues<S>().Except(Statuses(set[1..])).ToArray()
             : set.Split(' ').Select(Enum.Parse<S>).ToArray();
 
-        [Theory] // J123, J125-J132: pick list, link, re-link, unlink, read-only and visibility
+        [Theory] // Pick list, link, re-link, unlink, read-only and visibility
         [InlineData(typeof(WorkflowStartHourExtender), typeof(StartHour), "AnulowanieStartHour", "OkresDzien", "sh",
             "Zatwierdzony", "", S.DoAnulowania, S.Zatwierdzony, null)]
         [InlineData(typeof(WorkflowRejestracjaNieobecnosciExtender), typeof(RejestracjaNieobecnosci), "AnulowanieNieobecnosci", "Data", "",
@@ -197,7 +197,7 @@ namespace dorbenor.timetracking.Tests
             Assert.False(visible != null && (bool)Get(e, "IsVisibilityPracownik"));
         }
 
-        [Fact] // J124
+        [Fact]
         public void AbsenceFormOffersLeaveDefinitionsTimeOffInLieuAndItsFields()
         {
             var org = new Org();
@@ -231,7 +231,7 @@ namespace dorbenor.timetracking.Tests
             Assert.True(e.VisibleWniosekAnuluj);
         }
 
-        [Fact] // J126
+        [Fact]
         public void OvertimeFormShowsTheRegistrationsPickup()
         {
             var org = new Org();
@@ -241,7 +241,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Same(odbior, new WorkflowRejestracjaNadgodzinExtender { Context = org.Context(), Workflow = wf }.OdbiorNadgodzin);
         }
 
-        [Fact] // J131 (J130's visibility)
+        [Fact]
         public void TripDayOffChangeKeepsTheOriginalValuesUntilUnlinked()
         {
             var org = new Org();
@@ -267,7 +267,7 @@ namespace dorbenor.timetracking.Tests
             Assert.Equal(S.Zaakceptowany, t.StatusWniosku);
         }
 
-        [Fact] // J133
+        [Fact]
         public void StartHourDayFormGeneratesTheDayAndOffersItsQuarterHours()
         {
             var org = new Org();
@@ -308,7 +308,7 @@ namespace dorbenor.timetracking.Tests
             { o => new ZmianaWakatu { Wnioskujacy = o.M }, "M", 0, 0 },
         };
 
-        [Theory, MemberData(nameof(Notices))] // J134
+        [Theory, MemberData(nameof(Notices))]
         public void NotificationShowsTheRequestsEmployeeAndPeriod(Func<Org, WniosekRow> make, string who, int from, int to)
         {
             var org = new Org();
@@ -321,7 +321,7 @@ namespace dorbenor.timetracking.Tests
                 (n.Pracownik, n.Okres, n.DataOdPowiadomienia, n.DataDoPowiadomienia, n.DataOd, n.DataDo));
         }
 
-        [Fact] // J134
+        [Fact]
         public void NotificationNameFollowsTheWebUsersLanguage()
         {
             var org = new Org();
